@@ -1,0 +1,317 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Holds a conversation shared among the four party members, then random quips once it is complete;
+/// completion is saved per save slot under the recordable object's global id.
+/// </summary>
+[RequireComponent(typeof(RecordableObject), typeof(BoxCollider))]
+public class NPCDialogue : MonoBehaviour
+{
+    public string image = string.Empty;
+    [Multiline] public string conversationText;
+    [Multiline] public string quipsText;
+    /// <summary>
+    /// Passed to Core.TriggerTargets once, when the last conversation line has been shown.
+    /// </summary>
+    public List<string> Targets = new List<string>();
+    private List<ConversationLine> ConversationLines = new List<ConversationLine>();
+    private List<string> Quips = new List<string>();
+    /// <summary>
+    /// Position of the next line to show; reset to 0 only in Start, so a finished conversation is
+    /// not replayed in the same session.
+    /// </summary>
+    private int conversationIndex;
+    private RecordableObject recordableObject;
+
+    public bool isComplete {
+        get;
+        set;
+    }
+    public bool isEngaged {
+        get;
+        set;
+    }
+
+    public void HideUIElements() {
+        NGUITools.SetActive(Core.instance.UIDialogCollection, false);
+        gameObject.BroadcastMessage("HideStore");
+        Core.instance.worldInteractionEnabled = true;
+    }
+
+    public void Save() {
+        if (recordableObject == null) { recordableObject = gameObject.GetComponent<RecordableObject>(); }
+        // Key is "slot:globalId_isComplete"; Start reads the same format, so both must change
+        // together.
+        Core.instance.SetPlayerPrefInt(string.Format("{0}:{1}_isComplete", Core.instance.gameSlot, recordableObject.globalId), isComplete ? 1 : 0);
+    }
+
+    public void ShowNextDialog() {
+        if (isComplete) {
+            if (Core.instance.UIDialogWindow.activeInHierarchy) {
+                TweenFOV.Begin(Camera.main.gameObject, 0.5f, 90.0f);
+                Core.instance.SetInterfaceMode("playing");
+                HideUIElements();
+                isEngaged = false;
+            }  else {
+                Core.instance.SetInterfaceMode("playingFocused");
+                ShowUIElements();
+                Core.instance.UIDialogPortrait.GetComponent<UISprite>().spriteName = image;
+
+                if (Location.instance.location == "1" && Location.instance.isFirstVisit) {
+                    // Quip 0 is kept for the first visit to location "1"; other quips draw from
+                    // index 1 up, so quipsText needs at least two lines or Random.Range(1, 1)
+                    // returns 1 and indexing fails.
+                    Core.instance.UIDialogLabel.GetComponent<UILabel>().text = Quips[0]; // scripted entry
+                } else {
+                    Core.instance.UIDialogLabel.GetComponent<UILabel>().text = Quips[Random.Range(1, Quips.Count)];
+                }
+            }
+        } else {
+            if (conversationIndex < ConversationLines.Count) {
+                Core.instance.SetInterfaceMode("playingFocused");
+                int currentSpeaker = ConversationLines[conversationIndex].speaker;
+                ShowUIElements();
+
+                // Speaker -2 marks a line of the NPC itself, set by preference "N"; it shows the
+                // NPC's own portrait.
+                if (ConversationLines[conversationIndex].speaker == -2) {
+                    Core.instance.UIDialogPortrait.GetComponent<UISprite>().spriteName = image;
+                } else {
+                    // Portrait name is "f" or "m" plus the character's portrait, e.g. "f" + "3"
+                    // gives "f3".
+                    Core.instance.UIDialogPortrait.GetComponent<UISprite>().spriteName = 
+                        string.Format("{0}{1}",
+                          (Party.instance.Characters[currentSpeaker].gender == "-F-") ? "f" : "m",
+                          Party.instance.Characters[ConversationLines[conversationIndex].speaker].portrait);
+                }
+
+                Core.instance.UIDialogLabel.GetComponent<UILabel>().text = ConversationLines[conversationIndex].dialog;
+
+                // Advanced after showing, so the call after the last line reaches the closing
+                // branch below.
+                conversationIndex++;
+            } else {
+                // Finishing sets isComplete, so the next touch shows quips and opens the store.
+                TweenFOV.Begin(Camera.main.gameObject, 0.5f, 85.0f);
+                Core.instance.SetInterfaceMode("playing");
+                HideUIElements();
+                Core.instance.TriggerTargets(Targets);
+                isComplete = true;
+                isEngaged = false;
+            }
+        }
+    }
+
+    public void ShowUIElements() {
+        NGUITools.SetActive(Core.instance.UIDialogCollection, true);
+        Core.instance.worldInteractionEnabled = false;
+    }
+
+    public void Touched() {
+        if (!isEngaged) {
+            isEngaged = true;
+            Feedback.instance.ShowFeedback(string.Format("Votre bourse contient [FFCC00]{0}[FFFFFF] pi/ces d'or.", Party.instance.coins), false, false);
+            TweenFOV.Begin(Camera.main.gameObject, 0.5f, 30.0f);
+            PlayWelcome();
+            Core.instance.cancelRun = true;
+            AssignSpeakers();
+            ShowNextDialog();
+            // Checked after ShowNextDialog, so the store only opens on a touch once the
+            // conversation was already finished before it.
+            if (isComplete) { gameObject.BroadcastMessage("ShowStore"); }
+        }
+    }
+
+    /// <summary>
+    /// Each entry is "index|preference|dialog"; lines sharing an index form one speaker's block and
+    /// all get the same speaker. Appends to ConversationLines on every call, so lines accumulate
+    /// each time Touched runs.
+    /// </summary>
+    private void AssignSpeakers() {
+        int assigned = 0;
+
+        #region Gets the scripted conversations set up
+        // Split the text into lines
+
+        if (conversationText.Length > 0) {
+            // Splits on "\n" only; a trailing newline gives an empty entry and int.Parse then
+            // throws.
+            string[] conversationEntries = conversationText.Split(new string[] { "\n" }, System.StringSplitOptions.None);
+
+            if (conversationEntries.Length > 0) {
+                // Get individuals lines of conversation
+                foreach (string entry in conversationEntries) {
+                    string[] parsingString = entry.Split(new string[] { "|" }, System.StringSplitOptions.None);
+                    ConversationLine line = new ConversationLine {
+                        index = int.Parse(parsingString[0].ToString()),
+                        preference = parsingString[1].ToString(),
+                        dialog = parsingString[2].ToString(),
+                        speaker = -1
+                    };
+
+                    // Add to collection
+                    ConversationLines.Add(line);
+
+                    // Keep track of the entries
+                    assigned += line.index;
+                }
+            }
+        }
+        #endregion
+
+        #region Handles the priority assigned lines first
+
+        // Keep track
+        List< int > uniqueIndexes = new List<int>();
+
+        // First find any other conversation lines
+        foreach (ConversationLine line in ConversationLines) {
+            // "A" means any speaker and is left for the second pass; lines already given a speaker
+            // through a shared index are skipped.
+            if (line.speaker == -1 && line.preference != "A") {
+                bool isAssigned = false;
+
+                switch (line.preference) {
+                    case "N":
+                        line.speaker = -2;
+                        isAssigned = true;
+                        break;
+                    case "M":
+                        // A coin flip chooses whether to scan the party from the first or last
+                        // slot, so either matching member can be picked.
+                        if (Random.Range(0, 2) == 0) {
+                            // uniqueIndexes keeps one character from speaking two different index
+                            // groups.
+                            for (int num = 0; num < 4; num++) { if (Party.instance.Characters[num].gender == "-H-") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                        } else {
+                            for (int num = 3; num > -1; num--) { if (Party.instance.Characters[num].gender == "-H-") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                        }
+                        break;
+                    case "F":
+                        if (Random.Range(0, 2) == 0) {
+                            for (int num = 0; num < 4; num++) { if (Party.instance.Characters[num].gender == "-F-") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                        } else {
+                            for (int num = 3; num > -1; num--) { if (Party.instance.Characters[num].gender == "-F-") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                        }
+                        break;
+                    case "W":
+                        if (Random.Range(0, 2) == 0) {
+                            for (int num = 0; num < 4; num++) { if (Party.instance.Characters[num].profession == "Guerrier") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                        } else {
+                            for (int num = 3; num > -1; num--) { if (Party.instance.Characters[num].profession == "Guerrier") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                        }
+                        break;
+                    case "R":
+                        if (Random.Range(0, 2) == 0) {
+                            for (int num = 0; num < 4; num++) { if (Party.instance.Characters[num].profession == "Voleur") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                        } else {
+                            for (int num = 3; num > -1; num--) { if (Party.instance.Characters[num].profession == "Voleur") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                        }
+                        break;
+                    case "C":
+                        if (Random.Range(0, 2) == 0) {
+                            for (int num = 0; num < 4; num++) { if (Party.instance.Characters[num].profession == "Mage") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                        } else {
+                            for (int num = 3; num > -1; num--) { if (Party.instance.Characters[num].profession == "Mage") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                        }
+                        break;
+                    case "S":
+                        if (Random.Range(0, 2) == 0) {
+                            for (int num = 0; num < 4; num++) { if (Party.instance.Characters[num].profession == "Shaman") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                        } else {
+                            for (int num = 3; num > -1; num--) { if (Party.instance.Characters[num].profession == "Shaman") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                        }
+                        break;
+                }
+
+                // Set the speaker for all the lines that fall under the same index
+                if (!isAssigned) {
+                    // No free matching member: the line falls back to "any", but its speaker stays
+                    // -1 so the second pass assigns it.
+                    line.preference = "A";
+                } else {
+                    foreach (ConversationLine foundLine in ConversationLines) {
+                        if (foundLine.index == line.index) {
+                            foundLine.speaker = line.speaker;
+                        }
+                    }
+                }
+            }
+        }
+
+        #endregion
+
+        #region Sets the scripted dialogue
+
+        // Second pass for any that couldn't be assigned by specified preferences
+        foreach (ConversationLine line in ConversationLines) {
+            if (line.speaker == -1) {
+                // Select a random person and make them the priotity speaker
+                bool selectedPerson = false;
+
+                // Loops until an unused member is drawn; with more than four distinct speaker
+                // groups every index is taken and this never ends.
+                while (!selectedPerson) {
+                    // Assign
+                    int person = Random.Range(0, 4);
+
+                    if (!uniqueIndexes.Contains(person)) {
+                        line.speaker = person;
+                        uniqueIndexes.Add(person);
+                        selectedPerson = true;
+                    }
+                }
+
+                // Copy to the rest of the entries
+                foreach (ConversationLine foundLine in ConversationLines) {
+                    if (foundLine.index == line.index) {
+                        foundLine.speaker = line.speaker;
+                    }
+                }
+            }
+        }
+        #endregion
+    }
+
+    private void Awake() {
+        recordableObject = gameObject.GetComponent<RecordableObject>();
+    }
+
+    private void PlayIdle() {
+        gameObject.animation.wrapMode = WrapMode.PingPong;
+        animation.CrossFadeQueued("idle", 0.5f, QueueMode.PlayNow);
+    }
+
+    private void PlayWelcome() {
+        gameObject.animation.wrapMode = WrapMode.Once;
+        animation.CrossFadeQueued("hello", 0.5f, QueueMode.PlayNow);
+        // Returns to the looping idle animation after the two-second greeting.
+        Invoke("PlayIdle", 2.0f);
+    }
+
+    private void Start() {
+        // Restore from save file
+        if (!Location.instance.isFirstVisit) {
+            // Only on revisits is the saved state read; on a first visit isComplete keeps its
+            // default of false.
+            isComplete = (PlayerPrefs.GetInt(string.Format("{0}:{1}_isComplete", Core.instance.gameSlot, recordableObject.globalId), isComplete ? 1 : 0) == 1);
+        }
+
+        // Do startup stuff
+        isEngaged = false;
+        conversationIndex = 0;
+        if (quipsText.Length > 0) {
+            // Each line of quipsText becomes one quip, in order, so index 0 is the scripted
+            // first-visit entry.
+            string[] quips = quipsText.Split(new string[] { "\n" }, System.StringSplitOptions.None);
+
+            if (quips.Length > 0) {
+                foreach (string quip in quips) {
+                    Quips.Add(quip);
+                }
+            }
+        }
+    }
+
+}
