@@ -39,16 +39,26 @@ namespace UnityEngine
 
         public static int frameCount { get; private set; }
 
+        /// <summary>Every object of the scene, inactive ones too.</summary>
+        public static IEnumerable<GameObject> Objects
+        {
+            get { return objects; }
+        }
+
         /// <summary>Forgets every object, timer and loaded prefab, and reads PlayerPrefs from the file given.</summary>
         public static void Reset(string playerPrefsFile)
         {
-            objects.Clear();
+            foreach (GameObject gameObject in objects.ToList())
+            {
+                DestroyNow(gameObject);
+            }
             timers.Clear();
             routines.Clear();
             pendingStart.Clear();
             pendingDestroy.Clear();
             pendingLevel = null;
             quitRequested = false;
+            Physics.Forget();
             PlayerPrefs.Use(playerPrefsFile);
         }
 

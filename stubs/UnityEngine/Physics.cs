@@ -136,6 +136,11 @@ namespace UnityEngine
 
         private static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
+        internal static void Forget()
+        {
+            touching.Clear();
+        }
+
         /// <summary>Sends OnTriggerEnter to both sides when a collider first comes inside a trigger.</summary>
         internal static void CheckTriggers()
         {
