@@ -165,6 +165,16 @@ public static class Commands
         {
             state.Append(" text=\"" + input.text + "\"");
         }
+        ParticleSystem particles = target.GetComponent<ParticleSystem>();
+        if (particles != null)
+        {
+            state.Append(" particles=" + (particles.enableEmission ? "oui" : "non"));
+        }
+        Monster monster = target.GetComponent<Monster>();
+        if (monster != null)
+        {
+            state.Append(string.Format(" hp={0}/{1} ac={2}", monster.hpRemain, monster.hpTotal, monster.ac));
+        }
         if (button == null && label == null && sprite == null && slider == null && popup == null && checkbox == null && input == null)
         {
             state.Append(" position=" + target.transform.position);

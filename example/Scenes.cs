@@ -220,7 +220,7 @@ public static class Scenes
             dropPoint.transform.localPosition = new Vector3((i - 1) % 3 - 1, 0f, 2f + (i - 1) / 3);
             typeof(Player).GetField("dropPoint" + i).SetValue(player, dropPoint);
         }
-        GameObject mainCamera = Make("Main Camera", playerObject, typeof(Camera), typeof(CameraFadeControl));
+        GameObject mainCamera = Make("MainCamera", playerObject, typeof(Camera), typeof(CameraFadeControl));
         mainCamera.tag = "MainCamera";
         mainCamera.transform.localPosition = new Vector3(0f, 1f, 0f);
         mainCamera.GetComponent<Camera>().fieldOfView = 85f;

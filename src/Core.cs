@@ -411,30 +411,13 @@ public class Core : MonoBehaviour
     }
 
     /// <summary>
-    /// "playing": the movement controls show and take input. "playingFocused": a window has the
-    /// player's attention, so the controls hide and the party cannot move. "playingLookingDown":
-    /// the controls stay for looking back up, but the party cannot move. "coolingDownN": character
-    /// N rests after casting while the party plays on.
+    /// "playing" and "coolingDownN" (character N rests after casting while play goes on): the party
+    /// can move. "playingFocused" (a window has the player's attention) and "playingLookingDown"
+    /// (only looking back up is allowed): it cannot.
     /// </summary>
     public void SetInterfaceMode(string mode)
     {
-        switch (mode)
-        {
-            case "playingFocused":
-                movementEnabled = false;
-                NGUITools.SetActive(UIMovementCollection, false);
-                break;
-            case "playingLookingDown":
-                movementEnabled = false;
-                NGUITools.SetActive(UIMovementCollection, true);
-                Location.instance.UpdateForSelectedControlScheme();
-                break;
-            default:
-                movementEnabled = true;
-                NGUITools.SetActive(UIMovementCollection, true);
-                Location.instance.UpdateForSelectedControlScheme();
-                break;
-        }
+        movementEnabled = mode != "playingFocused" && mode != "playingLookingDown";
     }
 
     public void SetPlayerPrefFloat(string key, float value)

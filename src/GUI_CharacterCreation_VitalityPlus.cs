@@ -147,7 +147,7 @@ public class GUI_CharacterCreation_VitalityPlus : MonoBehaviour
 			switch (characterIndex)
 			{
 			case 0:
-				UICharacterCreation0VitalityLabel.text = string.Format ("[77FF00]Vitality: [FFFFFF]{0}", Party.instance.Characters[characterIndex].vitality);
+				UICharacterCreation0VitalityLabel.text = string.Format ("[77FF00]Vitalité: [FFFFFF]{0}", Party.instance.Characters[characterIndex].vitality);
 				UICharacterCreation0PoolLabel.text = string.Format ("[77FF00]Disponible: [FFFFFF]{0}", Party.instance.Characters[characterIndex].poolPointsRemaining);
 				UICharacterCreation0HPLabel.text = string.Format ("[77FF00]HP: [FFFFFF]{0}", Party.instance.Characters[characterIndex].hpTotal);
 				UICharacterCreation0MPLabel.text = string.Format ("[77FF00]MP: [FFFFFF]{0}", Party.instance.Characters[characterIndex].mpTotal);

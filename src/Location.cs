@@ -87,7 +87,9 @@ public class Location : MonoBehaviour
     {
         Core.instance.isPlaying = true;
         NGUITools.SetActive(Core.instance.UICharacterSummaryCollection, true);
+        NGUITools.SetActive(Core.instance.UIMovementCollection, true);
         Core.instance.SetInterfaceMode("playing");
+        UpdateForSelectedControlScheme();
         Party.instance.CalculateCharacterStats();
         Party.instance.InitManaBars();
         Party.instance.UpdateCharacterBars();
