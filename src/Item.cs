@@ -131,6 +131,17 @@ public class Item : MonoBehaviour
     }
 
     /// <summary>
+    /// An item lying where the dungeon placed it is gone if the party already carries it.
+    /// </summary>
+    private void Start()
+    {
+        if (owner < 0 && globalId.Length > 0 && Party.instance.Characters.Exists(character => character.Inventory.Exists(item => item != this && item.globalId == globalId)))
+        {
+            Destroy(gameObject);
+        }
+    }
+
+    /// <summary>
     /// A touch on the item in the world engages it and opens the pickup panel.
     /// </summary>
     private void Touched()
