@@ -326,7 +326,7 @@ namespace UnityEngine
 
         private static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            GameObject copy = new GameObject(parent == null && !source.isAsset ? source.name + "(Clone)" : source.name, false);
+            GameObject copy = new GameObject(parent == null ? source.name + "(Clone)" : source.name, false);
             copy.tag = source.tag;
             copy.layer = source.layer;
             copy.activeSelf = source.activeSelf;

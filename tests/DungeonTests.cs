@@ -1,0 +1,274 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs D1 to D8: walking the dungeon, the turn clock, game over, the party sheet.</summary>
+public class DungeonTests
+{
+    private static Vector3 Position()
+    {
+        return Player.instance.MyTransform.position;
+    }
+
+    private static bool Active(string name)
+    {
+        return Engine.Objects.First(name).activeInHierarchy;
+    }
+
+    [Fact]
+    public void D1_StepMovesOneSquareWithFootstepsAndMarksTheAutomap()
+    {
+        Play.InDungeon();
+        Assert.Contains("0_0", Location.instance.AutomapTiles);
+        Play.Do("press GUI_Movement_Forward", "wait 1");
+        Assert.Equal(new Vector3(0f, 0f, 10f), Position());
+        Assert.Equal("footstep1", Player.instance.asSfx.played.Last().name);
+        Assert.Contains("0_1", Location.instance.AutomapTiles);
+        Assert.NotNull(GameObject.Find("Automap_South(Clone)"));
+        Assert.Equal(new Vector3(0f, 40f, 10f), Core.instance.AutomapCamera.transform.position);
+        Play.Do("press GUI_Movement_Backward", "wait 1");
+        Assert.Equal(Vector3.zero, Position());
+    }
+
+    [Fact]
+    public void D1_WallsBlockASteppingOrStrafingParty()
+    {
+        Play.InDungeon();
+        Play.Do("press GUI_Movement_Backward", "wait 1");
+        Assert.Equal(Vector3.zero, Position());
+        Party.instance.traditionalControls = true;
+        Location.instance.UpdateForSelectedControlScheme();
+        Play.Do("press GUI_Movement_StrafeLeft", "wait 1", "press GUI_Movement_StrafeRight", "wait 1");
+        Assert.Equal(Vector3.zero, Position());
+        Assert.Empty(Player.instance.asSfx.played.Where(clip => clip.name.StartsWith("footstep")));
+    }
+
+    [Fact]
+    public void D1_ThePlateIsPressedAndSteppedOffAndTheStairsLeadOn()
+    {
+        Play.InDungeon();
+        Play.Do("press GUI_Movement_Forward", "wait 1");
+        Assert.Equal("plate1", Player.instance.standingOnPressurePlate);
+        Assert.True(GameObject.Find("Brazier").GetComponent<ParticleSystem>().enableEmission);
+        Play.Do("press GUI_Movement_TurnRight", "wait 1", "press GUI_Movement_Forward", "wait 1");
+        Assert.Equal(string.Empty, Player.instance.standingOnPressurePlate);
+        Assert.False(GameObject.Find("PressurePlate").GetComponent<PressurePlate>().isPressed);
+        Play.Do("press GUI_Movement_Forward", "wait 0.2");
+        Assert.Equal("2", Location.instance.location);
+        Assert.Equal(Vector3.zero, Position());
+    }
+
+    [Fact]
+    public void D1_AnOverloadedPartyStepsSlower()
+    {
+        Play.InDungeon();
+        Party.instance.partyOverloaded = true;
+        Play.Do("press GUI_Movement_Forward", "wait 1");
+        Assert.True(Movement.instance.isMoving);
+        Play.Do("wait 0.6");
+        Assert.False(Movement.instance.isMoving);
+        Assert.Equal(new Vector3(0f, 0f, 10f), Position());
+    }
+
+    [Fact]
+    public void D2_TurningWrapsFacingAndTurnsTheCompass()
+    {
+        Play.InDungeon();
+        string[] compass = { "arrow_game_w", "arrow_game_s", "arrow_game_e", "arrow_game_n" };
+        for (int turn = 0; turn < 4; turn++)
+        {
+            Play.Do("press GUI_Movement_TurnLeft", "wait 1");
+            Assert.Equal(compass[turn], Engine.Objects.First("UIButtonGameStatus").GetComponent<UISprite>().spriteName);
+        }
+        Assert.Equal(1, Movement.instance.facing);
+        Play.Do("press GUI_Movement_TurnRight", "wait 1");
+        Assert.Equal(2, Movement.instance.facing);
+        Assert.Equal(90f, Player.instance.MyTransform.eulerAngles.y, 2);
+    }
+
+    [Fact]
+    public void D2_NoTurnOnAWeighedDownPlate()
+    {
+        Play.InDungeon();
+        Play.Do("press GUI_Movement_Forward", "wait 1");
+        GameObject.Find("PressurePlate").GetComponent<PressurePlate>().isWeighedDown = true;
+        Play.Do("press GUI_Movement_TurnRight", "wait 1");
+        Assert.Equal(1, Movement.instance.facing);
+    }
+
+    [Fact]
+    public void D3_RunStopsAtTheTalkAndAtTheMonsterSpendingEndurance()
+    {
+        Play.InDungeon();
+        Assert.Equal(11, Party.instance.enduranceRemain);
+        Play.Do("press GUI_Movement_Run", "wait 3");
+        Assert.Equal(new Vector3(0f, 0f, 20f), Position());
+        Assert.Equal(9, Party.instance.enduranceRemain);
+        for (int line = 0; line < 3; line++)
+        {
+            Play.Do("press GUI_Dialog_AdvanceConversation", "wait 0.3");
+        }
+        int endurance = Party.instance.enduranceRemain;
+        Play.Do("press GUI_Movement_Run", "wait 3");
+        Assert.Equal(new Vector3(0f, 0f, 30f), Position());
+        // One square run, then the blocked try costs a point too.
+        Assert.Equal(endurance - 2, Party.instance.enduranceRemain);
+    }
+
+    [Fact]
+    public void D3_RunningOutOfEnduranceStopsAndSoundsExhausted()
+    {
+        Play.InDungeon();
+        Party.instance.enduranceRemain = 1;
+        Play.Do("press GUI_Movement_Run", "wait 3");
+        Assert.Equal(new Vector3(0f, 0f, 10f), Position());
+        Assert.Equal("soundPlayerExhausted", Player.instance.asSfx.played.Last().name);
+        Play.Do("press GUI_Movement_Run", "wait 1");
+        Assert.Equal(new Vector3(0f, 0f, 10f), Position());
+    }
+
+    [Fact]
+    public void D4_LookTiltsTheCameraDownAndBack()
+    {
+        Play.InDungeon();
+        Play.Do("press GUI_Movement_Look", "wait 1");
+        Assert.True(Movement.instance.lookingDown);
+        Assert.Equal(45f, Camera.main.transform.eulerAngles.x, 1);
+        Assert.False(Core.instance.movementEnabled);
+        Play.Do("press GUI_Movement_Forward", "wait 1");
+        Assert.Equal(Vector3.zero, Position());
+        Play.Do("press GUI_Movement_Look", "wait 1");
+        Assert.False(Movement.instance.lookingDown);
+        Assert.Equal(0f, Camera.main.transform.eulerAngles.x, 1);
+        Assert.True(Core.instance.movementEnabled);
+    }
+
+    [Fact]
+    public void D5_TurnsPassOnTheClockAndTheBarsFollow()
+    {
+        Play.InDungeon();
+        Play.Do("wait 10.1");
+        Assert.Equal(98f, Party.instance.Characters[0].nourishment);
+        Party.instance.AdjustCharacterHPs(1, -4, false);
+        Assert.Equal(0.5f, Engine.Objects.First("UICharacter1SummaryHP").GetComponent<UISlider>().sliderValue);
+        Assert.Equal("bar_empty_vertical", Engine.Objects.First("UICharacter0SummaryMP").transform.FindChild("Background").GetComponent<UISprite>().spriteName);
+        Assert.Equal("bar_full_vertical", Engine.Objects.First("UICharacter2SummaryMP").transform.FindChild("Background").GetComponent<UISprite>().spriteName);
+        Character shaman = Party.instance.Characters[3];
+        Assert.Equal("f" + shaman.portrait, Engine.Objects.First("UICharacter3SummaryPortrait").GetComponent<UISprite>().spriteName);
+    }
+
+    [Fact]
+    public void D5_StarvingMembersLoseTheirLevelInHitPointsEveryFifthTurn()
+    {
+        Play.InDungeon();
+        Character guerrier = Party.instance.Characters[0];
+        guerrier.nourishment = 1f;
+        int hp = guerrier.hpRemain;
+        for (int turn = 1; turn <= 4; turn++)
+        {
+            Party.instance.TurnPassed();
+        }
+        Assert.Equal(hp, guerrier.hpRemain);
+        Party.instance.TurnPassed();
+        Assert.Equal(hp - 1, guerrier.hpRemain);
+        Assert.Contains("a faim", Feedback.instance.Messages.Last());
+    }
+
+    [Fact]
+    public void D5_CastersRegainManaEverySeventhTurnAndEffectsExpire()
+    {
+        Play.InDungeon();
+        Character mage = Party.instance.Characters[2];
+        mage.mpRemain = 0;
+        mage.StatusEffects.Add(new StatusEffect { effect = Core.Effect.Immunity, duration = 2, origin = "Immunity" });
+        for (int turn = 1; turn <= 6; turn++)
+        {
+            Party.instance.TurnPassed();
+        }
+        Assert.Equal(0, mage.mpRemain);
+        Assert.True(mage.StatusEffects[0].expired);
+        Party.instance.TurnPassed();
+        Assert.Equal(1, mage.mpRemain);
+        Assert.Equal(0, Party.instance.Characters[0].mpRemain);
+    }
+
+    [Fact]
+    public void D5_TheOverloadWarningShowsOnlyOnTheTurnItStarts()
+    {
+        Play.InDungeon();
+        Party.instance.Characters[1].load = 500f;
+        Party.instance.TurnPassed();
+        Party.instance.TurnPassed();
+        Assert.True(Party.instance.partyOverloaded);
+        Assert.Single(Feedback.instance.Messages.Where(message => message.Contains("trop <lev<e")));
+    }
+
+    [Fact]
+    public void D6_AWipedOutPartyEndsTheGameOnceAndReturnsToTheTitle()
+    {
+        Play.InDungeon();
+        foreach (Character character in Party.instance.Characters)
+        {
+            character.hpRemain = 0;
+        }
+        Play.Do("wait 5.5");
+        Assert.True(Active("UIGameOverCollection"));
+        Assert.Equal("Le groupe est an<anti...", Play.Text("UIGameOverLabel"));
+        Assert.False(GameObject.Find("Monster").GetComponent<Monster>().isActive);
+        Assert.False(Core.instance.movementEnabled);
+        Play.Do("wait 3.2");
+        Assert.Equal(1f, Camera.main.GetComponent<CameraFadeControl>().fadeLevel);
+        Play.Do("wait 6");
+        Assert.True(Active("UIMainMenuCollection"));
+        Assert.False(Active("UIGameOverCollection"));
+        Assert.Single(Player.instance.asSfx.played.Where(clip => clip.name == "soundGameOver"));
+    }
+
+    [Fact]
+    public void D7_PartySheetShowsThePartyAndItsOptions()
+    {
+        Play.InDungeon();
+        Party.instance.coins = 12;
+        Party.instance.playTimeMinutes = 65;
+        Play.Do("press UIButtonGameStatus", "wait 0.3");
+        Assert.True(Active("UIPartySheetCollection"));
+        Assert.True(Core.instance.AutomapCamera.enabled);
+        Assert.False(Active("UIMovementCollection"));
+        Assert.Equal("[FFFFFF]Zone actuelle: [77FF00]1", Play.Text("UIPartySheetLocationLabel"));
+        Assert.Equal("[77FF00]Pièces d'or: [FFFFFF]12", Play.Text("UIPartySheetCoinsLabel"));
+        Assert.Equal("[77FF00]Temps de jeu:[FFFFFF] 1:05", Play.Text("UIPartySheetPlaytimeLabel"));
+        Play.Do("click UIPartySheetCheckboxTraditionalControls", "click UIPartySheetCheckboxReverseSwipes", "click UIPartySheetCheckboxReverseSwipes");
+        Assert.True(Party.instance.traditionalControls);
+        Assert.False(Party.instance.reversedTouchControls);
+        Play.Do("press GUI_PartySheet_Hide", "wait 0.3");
+        Assert.False(Active("UIPartySheetCollection"));
+        Assert.True(Active("GUI_Movement_StrafeLeft"));
+        Assert.True(Core.instance.movementEnabled);
+    }
+
+    [Fact]
+    public void D7_MainMenuAsksFirstThenLeavesForTheTitle()
+    {
+        Play.InDungeon();
+        Play.Do("press UIButtonGameStatus", "wait 0.3", "press UIPartySheetMainMenuButton", "wait 0.6");
+        Assert.True(Active("UIQuitYesNoCollection"));
+        Assert.StartsWith("erreur", Commands.Execute("press UIPartySheetSaveGameButton"));
+        Play.Do("press GUI_PartySheet_MainMenu_No", "wait 0.6");
+        Assert.False(Active("UIQuitYesNoCollection"));
+        Play.Do("press UIPartySheetMainMenuButton", "wait 0.6", "press GUI_PartySheet_MainMenu_Yes", "wait 0.6");
+        Assert.True(Active("UIMainMenuCollection"));
+        Assert.Null(GameObject.Find("Location"));
+    }
+
+    [Fact]
+    public void D8_ClosingTheTutorialResumesPlay()
+    {
+        Play.Start();
+        Play.NewGame();
+        Assert.True(Active("UITutorial1Collection"));
+        Assert.False(Core.instance.movementEnabled);
+        Play.Do("press GUI_Tutorial_Close1", "wait 0.6");
+        Assert.False(Active("UITutorial1Collection"));
+        Assert.True(Core.instance.movementEnabled);
+    }
+}
