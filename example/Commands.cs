@@ -100,7 +100,11 @@ public static class Commands
         {
             return error ?? "erreur: " + name + " n'est pas une liste";
         }
-        if (!popup.enabled || !popup.items.Contains(value))
+        if (!popup.enabled)
+        {
+            return "erreur: " + name + " est désactivée";
+        }
+        if (!popup.items.Contains(value))
         {
             return string.Format("erreur: {0} n'offre pas {1} ({2})", name, value, string.Join(", ", popup.items));
         }

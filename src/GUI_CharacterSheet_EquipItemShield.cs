@@ -7,9 +7,8 @@ public class GUI_CharacterSheet_EquipItemShield: MonoBehaviour {
 		if (selectedItemName != Party.instance.Characters[Core.instance.characterSheetCharacterIndex].equipShield) {
 			bool hasTwoHanded = false;
 			foreach (Item item in Party.instance.Characters[Core.instance.characterSheetCharacterIndex].Inventory) {
-				// A two-handed weapon that is equipped can't be held together with a shield, so
-				// its presence is noted here.
-				if (item.itemType == Core.ItemType.Weapon && item.isEquipped && item.isTwoHanded) {hasTwoHanded = true;}
+				// An equipped two-handed weapon can't be held together with a shield, so it is put away.
+				if (item.itemType == Core.ItemType.Weapon && item.isEquipped && item.isTwoHanded) {hasTwoHanded = true; item.isEquipped = false;}
 				if (item.itemType == Core.ItemType.Shield) {item.isEquipped = false;}
 			}
 			if (hasTwoHanded){
