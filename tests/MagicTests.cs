@@ -1,0 +1,279 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs D13 to D16: magic on the sheet, casting, monsters, the spawner and conduits.</summary>
+public class MagicTests
+{
+    private static Character Member(int index)
+    {
+        return Party.instance.Characters[index];
+    }
+
+    private static bool Active(string name)
+    {
+        return Engine.Objects.First(name).activeInHierarchy;
+    }
+
+    private static bool Enabled(string name)
+    {
+        return Engine.Objects.First(name).GetComponent<UIButton>().isEnabled;
+    }
+
+    private static Monster Rat()
+    {
+        return GameObject.Find("Monster").GetComponent<Monster>();
+    }
+
+    /// <summary>A level-raised party, standing before the rat.</summary>
+    private static void AtTheRat(int level = 13)
+    {
+        Play.InDungeon();
+        Play.Do("press GUI_Movement_Forward", "wait 1", "press GUI_Movement_Forward", "wait 1");
+        for (int line = 0; line < 3; line++)
+        {
+            Play.Do("press GUI_Dialog_AdvanceConversation", "wait 0.3");
+        }
+        Play.Do("press GUI_Movement_Forward", "wait 1");
+        foreach (Character character in Party.instance.Characters)
+        {
+            character.level = level;
+            character.mpTotal = character.mpRemain = 100;
+        }
+        Rat().magicResistance = 0;
+    }
+
+    private static void Cast(int character, string slot)
+    {
+        Play.Do("press GUI_Action_Magic" + character, "wait 0.6", "press " + slot, "wait 0.6");
+    }
+
+    [Fact]
+    public void D13_SheetMagicDescribesTheSpellsForTheLevel()
+    {
+        Play.InDungeon();
+        Member(2).level = 3;
+        Member(3).level = 3;
+        Play.Do("press UICharacter2SummaryPortrait", "wait 0.3", "press UICharacterSheetMagic", "wait 0.6");
+        Assert.True(Active("UICasterPanelDescriptorCollection"));
+        Assert.True(Enabled("CasterDescriptor2"));
+        Assert.False(Enabled("CasterDescriptor3"));
+        Assert.False(Enabled("GUI_CharacterSheet_Hide"));
+        Play.Do("press CasterDescriptor1", "wait 0.6");
+        Assert.Equal("[FFCC00]Sparks[FFFFFF] (1 MP)\nDes <tincelles frappent le monstre en face pour 6 à 12 points de dommages.", Play.Text("UICasterPanelDescriptorLabel"));
+        Play.Do("press CasterDescriptor2", "wait 0.6");
+        Assert.Contains("pendant 6 tours", Play.Text("UICasterPanelDescriptorLabel"));
+        Play.Do("press GUI_MagicPanelDescriptor_CloseCaster", "wait 0.6");
+        Assert.False(Active("UICasterPanelDescriptorCollection"));
+        Assert.True(Enabled("GUI_CharacterSheet_Hide"));
+        Play.Do("press GUI_CharacterSheet_NextCharacter", "wait 0.6", "press UICharacterSheetMagic", "wait 0.6", "press ShamanDescriptor1", "wait 0.6");
+        Assert.Contains("regagne 4 à 7 HP", Play.Text("UIShamanPanelDescriptorLabel"));
+    }
+
+    [Fact]
+    public void D14_SlotsOpenByLevelAndManaAndCombatSlotsCloseOnTheSheet()
+    {
+        Play.InDungeon();
+        Member(2).level = 5;
+        Member(2).mpRemain = 2;
+        Play.Do("press GUI_Action_Magic2", "wait 0.6");
+        Assert.True(Active("UICasterPanelCollection"));
+        Assert.False(Core.instance.movementEnabled);
+        Assert.Equal(new[] { true, true, false }, new[] { Enabled("Caster1"), Enabled("Caster2"), Enabled("Caster3") });
+        Play.Do("press GUI_MagicPanel_CloseCaster", "wait 0.6");
+        Assert.False(Active("UICasterPanelCollection"));
+        Assert.True(Core.instance.movementEnabled);
+        Core.instance.viewingCharacterSheet = true;
+        Member(3).mpRemain = 0;
+        Play.Do("press GUI_Action_Magic3", "wait 0.6");
+        Assert.False(Enabled("Shaman1"));
+        Member(3).mpRemain = 9;
+        Member(3).level = 3;
+        Play.Do("press GUI_MagicPanel_CloseShaman", "wait 0.6", "press GUI_Action_Magic3", "wait 0.6");
+        Assert.True(Enabled("Shaman1"));
+        Assert.False(Enabled("Shaman2"));
+    }
+
+    [Fact]
+    public void D14_SparksHurtsTheRatUnlessItResistsAndCoolsTheCasterDown()
+    {
+        AtTheRat(level: 2);
+        Random.seed = 7;
+        Cast(2, "Caster1");
+        Assert.InRange(Rat().hpRemain, 12 - 8, 12 - 4);
+        Assert.Equal(Rat().hpRemain / 12f, Engine.Objects.First("UIMonsterHealth").GetComponent<UISlider>().sliderValue, 3);
+        Assert.Equal(99, Member(2).mpRemain);
+        Assert.True(Member(2).coolingDown);
+        Assert.False(Active("UICasterPanelCollection"));
+        Play.Do("wait 5");
+        Assert.False(Member(2).coolingDown);
+        int hp = Rat().hpRemain;
+        Rat().magicResistance = 100;
+        Cast(2, "Caster1");
+        Assert.Equal(hp, Rat().hpRemain);
+        Assert.Contains("résiste", Feedback.instance.Messages.Last());
+    }
+
+    [Fact]
+    public void D14_AKillAwardsExperienceOnce()
+    {
+        AtTheRat(level: 1);
+        Monster rat = Rat();
+        rat.hpRemain = 1;
+        int xp = Member(0).xp;
+        Cast(2, "Caster1");
+        Assert.Equal(xp + 50, Member(0).xp);
+        Assert.True(Feedback.instance.Messages.Any(message => message.Contains("est mort")));
+        rat.AdjustMonsterHPs(-5, true, false);
+        Assert.Equal(xp + 50, Member(0).xp);
+        Play.Do("wait 0.1");
+        Assert.Null(GameObject.Find("Monster"));
+        Play.Do("wait 5", "press GUI_Action_Magic2", "wait 0.6", "press Caster1", "wait 0.6");
+        Assert.Contains("dans le vide", Feedback.instance.Messages.Last());
+    }
+
+    [Fact]
+    public void D14_TheMagesSpellsEachDoTheirWork()
+    {
+        AtTheRat();
+        Cast(2, "Caster2");
+        Assert.All(Party.instance.Characters, character => Assert.Equal(4, character.StatusEffects.Single(effect => effect.origin == "Armor").amount));
+        Play.Do("wait 5");
+        Cast(2, "Caster2");
+        Assert.Single(Member(0).StatusEffects.Where(effect => effect.origin == "Armor"));
+        Play.Do("wait 5");
+        Cast(2, "Caster3");
+        Assert.Equal(4, Rat().StatusEffects.Single(effect => effect.effect == Core.Effect.Stun).duration);
+        Play.Do("wait 5");
+        Cast(2, "Caster4");
+        Assert.Equal(3, Member(1).StatusEffects.Single(effect => effect.origin == "Empower").amount);
+        Play.Do("wait 5");
+        Rat().magicResistance = 30;
+        Cast(2, "Caster5");
+        Assert.Equal(15, Rat().magicResistance);
+        Rat().magicResistance = 0;
+        Play.Do("wait 5");
+        Cast(2, "Caster6");
+        Assert.Equal(5, Member(2).StatusEffects.Single(effect => effect.effect == Core.Effect.Immunity).duration);
+        Assert.Empty(Member(1).StatusEffects.Where(effect => effect.effect == Core.Effect.Immunity));
+        Play.Do("wait 5");
+        Cast(2, "Caster7");
+        Assert.Equal(new Vector3(0f, 0f, 0f), Rat().transform.position);
+        Assert.Equal(1, Rat().facing);
+    }
+
+    [Fact]
+    public void D14_TheShamansChantsEachDoTheirWork()
+    {
+        AtTheRat();
+        foreach (Character character in Party.instance.Characters)
+        {
+            character.hpTotal = 100;
+            character.hpRemain = 50;
+        }
+        Cast(3, "Shaman1");
+        int healed = Member(0).hpRemain - 50;
+        Assert.InRange(healed, 14, 17);
+        Assert.Equal(50 + healed, Member(1).hpRemain);
+        Play.Do("wait 5");
+        Cast(3, "Shaman2");
+        Assert.Equal(8, Rat().ac);
+        Play.Do("wait 5");
+        Rat().hpRemain = 12;
+        Cast(3, "Shaman3");
+        StatusEffect poison = Rat().StatusEffects.Single(effect => effect.effect == Core.Effect.Poison);
+        Play.Do("wait 5");
+        Assert.True(poison.elapsed >= 1);
+        Assert.InRange(Rat().hpRemain, 12 - 4 * poison.elapsed, 12 - 2 * poison.elapsed);
+        Cast(3, "Shaman4");
+        Play.Do("wait 5");
+        Cast(3, "Shaman5");
+        Cast(3, "Shaman5");
+        Assert.Single(Member(2).StatusEffects.Where(effect => effect.origin == "Regenerate"));
+        Assert.Equal(7, Member(2).StatusEffects.Single(effect => effect.origin == "Regenerate").duration);
+        Play.Do("wait 5");
+        int mana = Member(3).mpRemain;
+        Cast(3, "Shaman6");
+        Assert.Equal(mana, Member(3).mpRemain);
+    }
+
+    [Fact]
+    public void D14_ResurrectRaisesOnlyTheFallen()
+    {
+        AtTheRat();
+        Member(1).hpRemain = 0;
+        Member(0).hpRemain = 5;
+        Cast(3, "Shaman7");
+        Assert.Equal(1, Member(1).hpRemain);
+        Assert.Equal(5, Member(0).hpRemain);
+        Assert.Equal(93, Member(3).mpRemain);
+    }
+
+    [Fact]
+    public void D14_ExposeWearsOffAfterItsTurns()
+    {
+        AtTheRat(level: 3);
+        Cast(3, "Shaman2");
+        Assert.Equal(11, Rat().ac);
+        Play.Do("wait 21");
+        Assert.Equal(12, Rat().ac);
+    }
+
+    [Fact]
+    public void D15_TheSpawnerAddsARatHalfOfTheTimeOnceAllAreSpawned()
+    {
+        Play.Start(seed: 2);
+        Play.NewGame();
+        Rat().wasSpawned = true;
+        Random.seed = 1;
+        Play.Do("wait 2");
+        Monster[] rats = Object.FindObjectsOfType(typeof(Monster)) as Monster[];
+        Assert.Equal(2, rats.Length);
+        Monster spawned = rats.Single(rat => rat.name != "Monster");
+        Assert.StartsWith("Mon_Rat(Clone):", spawned.GetComponent<RecordableObject>().globalId);
+        Assert.True(spawned.wasSpawned);
+        Assert.False(GameObject.Find("MonsterSpawner").renderer.enabled);
+    }
+
+    [Fact]
+    public void D15_NoSpawnWhileAnUnspawnedMonsterLives()
+    {
+        Play.InDungeon();
+        Play.Do("wait 2");
+        Assert.Single(Object.FindObjectsOfType(typeof(Monster)));
+    }
+
+    [Fact]
+    public void D16_TheArtefactTeleportsToAnotherConduitAfterSaving()
+    {
+        Play.InDungeon();
+        Core.instance.ActivatedConduits.Add("1");
+        Core.instance.ActivatedConduits.Add("2");
+        Play.Do("touch Itm_Artefact_artefact1", "press GUI_ItemPickup_CharacterSelect0", "wait 0.6", "press UICharacter0SummaryPortrait", "wait 0.3");
+        Play.Do("press UICharacterSheetInventorySlot0", "wait 0.1", "press UICharacterSheetItemUseButton", "wait 0.1");
+        Assert.Equal(new[] { "1", "2" }, Engine.Objects.First("UIConduitListDestination").GetComponent<UIPopupList>().items);
+        Play.Do("press UIConduitButtonTeleport", "wait 0.6");
+        Assert.Contains("déjà dans cette zone", Feedback.instance.Messages.Last());
+        Assert.Equal("1", Location.instance.location);
+        Play.Do("press UICharacter0SummaryPortrait", "wait 0.3", "press UICharacterSheetInventorySlot0", "wait 0.1", "press UICharacterSheetItemUseButton", "wait 0.1", "select UIConduitListDestination 2", "press UIConduitButtonTeleport", "wait 0.6");
+        Assert.Equal("1,2", PlayerPrefs.GetString("1:conduitData"));
+        Play.Do("wait 1");
+        Assert.Equal("2", Location.instance.location);
+        Assert.Equal(new Vector3(0f, 0f, 30f), Player.instance.MyTransform.position);
+        Assert.False(Active("UICharacterSheetCollection"));
+    }
+
+    [Fact]
+    public void D16_TheSheetsDestinationsTeleportOrClose()
+    {
+        Play.InDungeon();
+        Play.Do("press UICharacter1SummaryPortrait", "wait 0.3", "press GUI_ConduitDestination_Select1", "wait 0.3");
+        Assert.Contains("déjà dans cette zone", Feedback.instance.Messages.Last());
+        Play.Do("press UICharacter1SummaryPortrait", "wait 0.3", "press GUI_ConduitDestination_Close", "wait 0.6");
+        Assert.False(Active("UIConduitDestinationCollection"));
+        Assert.True(Active("UICharacterSheetCollection"));
+        Play.Do("press GUI_CharacterSheet_Hide", "wait 0.3", "press UICharacter1SummaryPortrait", "wait 0.3", "press GUI_ConduitDestination_Select2", "wait 1.5");
+        Assert.Equal("2", Location.instance.location);
+        Assert.Equal("2", Core.instance.destinationLocation);
+    }
+}
