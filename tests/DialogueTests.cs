@@ -1,0 +1,153 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs D17 to D20 and D24: conversations, NPCs, the vendor, the innkeeper, particles.</summary>
+public class DialogueTests
+{
+    private static bool Active(string name)
+    {
+        return Engine.Objects.First(name).activeInHierarchy;
+    }
+
+    private static string Portrait()
+    {
+        return Engine.Objects.First("UIDialogPortrait").GetComponent<UISprite>().spriteName;
+    }
+
+    [Fact]
+    public void D17_WalkingIntoTheZoneTellsItsLinesOnce()
+    {
+        Play.InDungeon();
+        Play.Do("press GUI_Movement_Forward", "wait 1", "press GUI_Movement_Forward", "wait 1");
+        Assert.True(Active("UIDialogCollection"));
+        Assert.False(Core.instance.movementEnabled);
+        Assert.Equal("Ce couloir sent le renfermé. Restez sur vos gardes.", Play.Text("UIDialogLabel"));
+        string warrior = Portrait();
+        Assert.Equal("m" + Party.instance.Characters[0].portrait, warrior);
+        Play.Do("press GUI_Dialog_AdvanceConversation", "wait 0.3");
+        Assert.Equal("m" + Party.instance.Characters[2].portrait, Portrait());
+        Play.Do("press GUI_Dialog_AdvanceConversation", "wait 0.3");
+        Assert.Equal(warrior, Portrait());
+        Play.Do("press GUI_Dialog_AdvanceConversation", "wait 0.3");
+        Assert.False(Active("UIDialogCollection"));
+        Assert.True(Core.instance.movementEnabled);
+        Assert.True(GameObject.Find("ConversationZone").GetComponent<Conversation>().isComplete);
+        Play.Do("press GUI_Movement_Backward", "wait 1", "press GUI_Movement_Forward", "wait 1");
+        Assert.False(Active("UIDialogCollection"));
+        Assert.Equal(new Vector3(0f, 0f, 20f), Player.instance.MyTransform.position);
+    }
+
+    [Fact]
+    public void D17_SpeakersAreKeptApartByIndex()
+    {
+        Play.InDungeon();
+        Conversation talk = GameObject.Find("ConversationGate").GetComponent<Conversation>();
+        talk.conversationText = "1|F|Un.\n2|F|Deux.\n3|A|Trois.";
+        Core.instance.TriggerTargets(new System.Collections.Generic.List<string> { "ConversationGate" });
+        Play.Do("wait 1.1");
+        string first = Portrait();
+        Play.Do("press GUI_Dialog_AdvanceConversation", "wait 0.3");
+        string second = Portrait();
+        Play.Do("press GUI_Dialog_AdvanceConversation", "wait 0.3");
+        Assert.StartsWith("f", first);
+        Assert.StartsWith("f", second);
+        Assert.Equal(3, new[] { first, second, Portrait() }.Distinct().Count());
+    }
+
+    private static void TalkToVendor()
+    {
+        Play.Do("touch Vendor");
+        for (int line = 0; line < 2; line++)
+        {
+            Play.Do("press GUI_Dialog_AdvanceConversation", "wait 0.3");
+        }
+    }
+
+    [Fact]
+    public void D18_AnNpcTalksOnceThenQuipsAndOpensItsStore()
+    {
+        Play.InDungeon();
+        Play.Do("press GUI_Movement_Forward", "wait 1");
+        Play.Do("touch Vendor", "wait 0.6");
+        Assert.Equal(30f, Camera.main.fieldOfView, 1);
+        Assert.Equal("npc_vendor", Portrait());
+        Assert.Equal("Bienvenue, voyageurs. J'ai des flèches, des cannes et des rations.", Play.Text("UIDialogLabel"));
+        Assert.Equal("hello", GameObject.Find("Vendor").animation.queued.Last());
+        Assert.False(Active("UIVendorStoreCollection"));
+        Play.Do("press GUI_Dialog_AdvanceConversation", "wait 0.3");
+        Assert.Equal("Montrez-nous ce que vous avez.", Play.Text("UIDialogLabel"));
+        Play.Do("press GUI_Dialog_AdvanceConversation", "wait 1");
+        Assert.False(Active("UIDialogCollection"));
+        Assert.False(GameObject.Find("Brazier").GetComponent<ParticleSystem>().enableEmission);
+        Assert.Equal(85f, Camera.main.fieldOfView, 1);
+        Play.Do("touch Vendor");
+        Assert.Equal("Revenez quand vous voulez, la boutique est ouverte.", Play.Text("UIDialogLabel"));
+        Assert.True(Active("UIVendorStoreCollection"));
+        Play.Do("press GUI_Dialog_AdvanceConversation", "wait 1");
+        Assert.False(Active("UIVendorStoreCollection"));
+        Assert.False(Active("UIDialogCollection"));
+        Assert.Equal(90f, Camera.main.fieldOfView, 1);
+    }
+
+    [Fact]
+    public void D19_TheVendorSellsForGoldAndLaysTheWaresInTurn()
+    {
+        Play.InDungeon();
+        Party.instance.coins = 60;
+        TalkToVendor();
+        Play.Do("touch Vendor", "press GUI_Vendor_PurchaseArrows", "wait 0.6");
+        Assert.Equal(50, Party.instance.coins);
+        GameObject arrows = GameObject.Find("Itm_Arrows(Clone)");
+        Assert.Equal(GameObject.Find("_VendorSpawn1").transform.position, arrows.transform.position);
+        Play.Do("press GUI_Vendor_PurchaseRation", "wait 1.1");
+        Item ration = GameObject.Find("Itm_Ration(Clone)").GetComponent<Item>();
+        Assert.Equal(GameObject.Find("_VendorSpawn2").transform.position, ration.transform.position);
+        Assert.True(ration.collider.enabled);
+        Assert.True(ration.isTaken);
+        Play.Do("press GUI_Vendor_PurchaseFishingTackle", "wait 1.1");
+        Assert.Equal(45, Party.instance.coins);
+        Assert.Contains("pas assez d'or", Feedback.instance.Messages.Last());
+        Party.instance.coins = 100;
+        Play.Do("press GUI_Vendor_PurchaseFishingTackle", "wait 1.1");
+        Assert.Equal(50, Party.instance.coins);
+        Assert.Equal(GameObject.Find("_VendorSpawn3").transform.position, GameObject.Find("Itm_FishingTackle(Clone)").transform.position);
+        Play.Do("press GUI_Dialog_AdvanceConversation", "wait 0.6", "touch Itm_Arrows(Clone)", "wait 0.1");
+        Assert.Equal(10, Party.instance.arrows);
+        Play.Do("touch Itm_FishingTackle(Clone)", "press GUI_ItemPickup_CharacterSelect0", "wait 0.6");
+        Play.Do("touch Vendor", "press GUI_Vendor_PurchaseFishingTackle", "wait 1.1");
+        Assert.Equal(50, Party.instance.coins);
+        Assert.Contains("déjà une", Feedback.instance.Messages.Last());
+        Assert.Equal(1, Core.instance.vendorSpawnIndex);
+    }
+
+    [Fact]
+    public void D20_TheInnkeeperTakesTheRentOnce()
+    {
+        Play.InDungeon();
+        Party.instance.coins = 30;
+        Play.Do("touch Innkeeper", "press GUI_Dialog_AdvanceConversation", "wait 0.6", "touch Innkeeper");
+        Assert.True(Active("UIInnkeeperStoreCollection"));
+        Play.Do("press GUI_Innkeeper_Purchase", "wait 0.6");
+        Assert.Equal(5, Party.instance.coins);
+        Assert.True(Core.instance.playerPaidRent);
+        Play.Do("press GUI_Innkeeper_Purchase", "wait 0.6");
+        Assert.Equal(5, Party.instance.coins);
+        Assert.Contains("déjà des", Feedback.instance.Messages.Last());
+        Core.instance.playerPaidRent = false;
+        Play.Do("press GUI_Innkeeper_Purchase", "wait 0.6");
+        Assert.Equal(5, Party.instance.coins);
+        Assert.Contains("pas assez d'or", Feedback.instance.Messages.Last());
+    }
+
+    [Fact]
+    public void D24_ParticlesSwitchOnAndOffByMessage()
+    {
+        Play.InDungeon();
+        GameObject brazier = GameObject.Find("Brazier");
+        Core.instance.TriggerTargets(new System.Collections.Generic.List<string> { "Brazier:EnableParticles" });
+        Assert.True(brazier.GetComponent<ParticleSystem>().enableEmission);
+        Core.instance.TriggerTargets(new System.Collections.Generic.List<string> { "Brazier:DisableParticles" });
+        Assert.False(brazier.GetComponent<ParticleSystem>().enableEmission);
+    }
+}
