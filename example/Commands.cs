@@ -179,7 +179,8 @@ public static class Commands
         {
             state.Append(string.Format(" hp={0}/{1} ac={2}", monster.hpRemain, monster.hpTotal, monster.ac));
         }
-        if (button == null && label == null && sprite == null && slider == null && popup == null && checkbox == null && input == null)
+        string root = target.transform.root.gameObject.name;
+        if (root != "_Core" && !root.StartsWith("UI Root") && button == null && label == null && sprite == null && slider == null && popup == null && checkbox == null && input == null)
         {
             state.Append(" position=" + target.transform.position);
         }

@@ -5,11 +5,6 @@ using Xunit;
 /// <summary>Jobs D17 to D20 and D24: conversations, NPCs, the vendor, the innkeeper, particles.</summary>
 public class DialogueTests
 {
-    private static bool Active(string name)
-    {
-        return Engine.Objects.First(name).activeInHierarchy;
-    }
-
     private static string Portrait()
     {
         return Engine.Objects.First("UIDialogPortrait").GetComponent<UISprite>().spriteName;
@@ -20,7 +15,7 @@ public class DialogueTests
     {
         Play.InDungeon();
         Play.Do("press GUI_Movement_Forward", "wait 1", "press GUI_Movement_Forward", "wait 1");
-        Assert.True(Active("UIDialogCollection"));
+        Assert.True(Play.Active("UIDialogCollection"));
         Assert.False(Core.instance.movementEnabled);
         Assert.Equal("Ce couloir sent le renfermé. Restez sur vos gardes.", Play.Text("UIDialogLabel"));
         string warrior = Portrait();
@@ -30,11 +25,11 @@ public class DialogueTests
         Play.Do("press GUI_Dialog_AdvanceConversation", "wait 0.3");
         Assert.Equal(warrior, Portrait());
         Play.Do("press GUI_Dialog_AdvanceConversation", "wait 0.3");
-        Assert.False(Active("UIDialogCollection"));
+        Assert.False(Play.Active("UIDialogCollection"));
         Assert.True(Core.instance.movementEnabled);
         Assert.True(GameObject.Find("ConversationZone").GetComponent<Conversation>().isComplete);
         Play.Do("press GUI_Movement_Backward", "wait 1", "press GUI_Movement_Forward", "wait 1");
-        Assert.False(Active("UIDialogCollection"));
+        Assert.False(Play.Active("UIDialogCollection"));
         Assert.Equal(new Vector3(0f, 0f, 20f), Player.instance.MyTransform.position);
     }
 
@@ -74,19 +69,19 @@ public class DialogueTests
         Assert.Equal("npc_vendor", Portrait());
         Assert.Equal("Bienvenue, voyageurs. J'ai des flèches, des cannes et des rations.", Play.Text("UIDialogLabel"));
         Assert.Equal("hello", GameObject.Find("Vendor").animation.queued.Last());
-        Assert.False(Active("UIVendorStoreCollection"));
+        Assert.False(Play.Active("UIVendorStoreCollection"));
         Play.Do("press GUI_Dialog_AdvanceConversation", "wait 0.3");
         Assert.Equal("Montrez-nous ce que vous avez.", Play.Text("UIDialogLabel"));
         Play.Do("press GUI_Dialog_AdvanceConversation", "wait 1");
-        Assert.False(Active("UIDialogCollection"));
+        Assert.False(Play.Active("UIDialogCollection"));
         Assert.False(GameObject.Find("Brazier").GetComponent<ParticleSystem>().enableEmission);
         Assert.Equal(85f, Camera.main.fieldOfView, 1);
         Play.Do("touch Vendor");
         Assert.Equal("Revenez quand vous voulez, la boutique est ouverte.", Play.Text("UIDialogLabel"));
-        Assert.True(Active("UIVendorStoreCollection"));
+        Assert.True(Play.Active("UIVendorStoreCollection"));
         Play.Do("press GUI_Dialog_AdvanceConversation", "wait 1");
-        Assert.False(Active("UIVendorStoreCollection"));
-        Assert.False(Active("UIDialogCollection"));
+        Assert.False(Play.Active("UIVendorStoreCollection"));
+        Assert.False(Play.Active("UIDialogCollection"));
         Assert.Equal(90f, Camera.main.fieldOfView, 1);
     }
 
@@ -127,7 +122,7 @@ public class DialogueTests
         Play.InDungeon();
         Party.instance.coins = 30;
         Play.Do("touch Innkeeper", "press GUI_Dialog_AdvanceConversation", "wait 0.6", "touch Innkeeper");
-        Assert.True(Active("UIInnkeeperStoreCollection"));
+        Assert.True(Play.Active("UIInnkeeperStoreCollection"));
         Play.Do("press GUI_Innkeeper_Purchase", "wait 0.6");
         Assert.Equal(5, Party.instance.coins);
         Assert.True(Core.instance.playerPaidRent);

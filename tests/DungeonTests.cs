@@ -10,11 +10,6 @@ public class DungeonTests
         return Player.instance.MyTransform.position;
     }
 
-    private static bool Active(string name)
-    {
-        return Engine.Objects.First(name).activeInHierarchy;
-    }
-
     [Fact]
     public void D1_StepMovesOneSquareWithFootstepsAndMarksTheAutomap()
     {
@@ -212,15 +207,15 @@ public class DungeonTests
             character.hpRemain = 0;
         }
         Play.Do("wait 5.5");
-        Assert.True(Active("UIGameOverCollection"));
+        Assert.True(Play.Active("UIGameOverCollection"));
         Assert.Equal("Le groupe est an<anti...", Play.Text("UIGameOverLabel"));
         Assert.False(GameObject.Find("Monster").GetComponent<Monster>().isActive);
         Assert.False(Core.instance.movementEnabled);
         Play.Do("wait 3.2");
         Assert.Equal(1f, Camera.main.GetComponent<CameraFadeControl>().fadeLevel);
         Play.Do("wait 6");
-        Assert.True(Active("UIMainMenuCollection"));
-        Assert.False(Active("UIGameOverCollection"));
+        Assert.True(Play.Active("UIMainMenuCollection"));
+        Assert.False(Play.Active("UIGameOverCollection"));
         Assert.Single(Player.instance.asSfx.played.Where(clip => clip.name == "soundGameOver"));
     }
 
@@ -231,9 +226,9 @@ public class DungeonTests
         Party.instance.coins = 12;
         Party.instance.playTimeMinutes = 65;
         Play.Do("press UIButtonGameStatus", "wait 0.3");
-        Assert.True(Active("UIPartySheetCollection"));
+        Assert.True(Play.Active("UIPartySheetCollection"));
         Assert.True(Core.instance.AutomapCamera.enabled);
-        Assert.False(Active("UIMovementCollection"));
+        Assert.False(Play.Active("UIMovementCollection"));
         Assert.Equal("[FFFFFF]Zone actuelle: [77FF00]1", Play.Text("UIPartySheetLocationLabel"));
         Assert.Equal("[77FF00]Pièces d'or: [FFFFFF]12", Play.Text("UIPartySheetCoinsLabel"));
         Assert.Equal("[77FF00]Temps de jeu:[FFFFFF] 1:05", Play.Text("UIPartySheetPlaytimeLabel"));
@@ -241,8 +236,8 @@ public class DungeonTests
         Assert.True(Party.instance.traditionalControls);
         Assert.False(Party.instance.reversedTouchControls);
         Play.Do("press GUI_PartySheet_Hide", "wait 0.3");
-        Assert.False(Active("UIPartySheetCollection"));
-        Assert.True(Active("GUI_Movement_StrafeLeft"));
+        Assert.False(Play.Active("UIPartySheetCollection"));
+        Assert.True(Play.Active("GUI_Movement_StrafeLeft"));
         Assert.True(Core.instance.movementEnabled);
     }
 
@@ -251,12 +246,12 @@ public class DungeonTests
     {
         Play.InDungeon();
         Play.Do("press UIButtonGameStatus", "wait 0.3", "press UIPartySheetMainMenuButton", "wait 0.6");
-        Assert.True(Active("UIQuitYesNoCollection"));
+        Assert.True(Play.Active("UIQuitYesNoCollection"));
         Assert.StartsWith("erreur", Commands.Execute("press UIPartySheetSaveGameButton"));
         Play.Do("press GUI_PartySheet_MainMenu_No", "wait 0.6");
-        Assert.False(Active("UIQuitYesNoCollection"));
+        Assert.False(Play.Active("UIQuitYesNoCollection"));
         Play.Do("press UIPartySheetMainMenuButton", "wait 0.6", "press GUI_PartySheet_MainMenu_Yes", "wait 0.6");
-        Assert.True(Active("UIMainMenuCollection"));
+        Assert.True(Play.Active("UIMainMenuCollection"));
         Assert.Null(GameObject.Find("Location"));
     }
 
@@ -265,10 +260,10 @@ public class DungeonTests
     {
         Play.Start();
         Play.NewGame();
-        Assert.True(Active("UITutorial1Collection"));
+        Assert.True(Play.Active("UITutorial1Collection"));
         Assert.False(Core.instance.movementEnabled);
         Play.Do("press GUI_Tutorial_Close1", "wait 0.6");
-        Assert.False(Active("UITutorial1Collection"));
+        Assert.False(Play.Active("UITutorial1Collection"));
         Assert.True(Core.instance.movementEnabled);
     }
 }

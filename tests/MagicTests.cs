@@ -5,21 +5,6 @@ using Xunit;
 /// <summary>Jobs D13 to D16: magic on the sheet, casting, monsters, the spawner and conduits.</summary>
 public class MagicTests
 {
-    private static Character Member(int index)
-    {
-        return Party.instance.Characters[index];
-    }
-
-    private static bool Active(string name)
-    {
-        return Engine.Objects.First(name).activeInHierarchy;
-    }
-
-    private static bool Enabled(string name)
-    {
-        return Engine.Objects.First(name).GetComponent<UIButton>().isEnabled;
-    }
-
     private static Monster Rat()
     {
         return GameObject.Find("Monster").GetComponent<Monster>();
@@ -52,20 +37,20 @@ public class MagicTests
     public void D13_SheetMagicDescribesTheSpellsForTheLevel()
     {
         Play.InDungeon();
-        Member(2).level = 3;
-        Member(3).level = 3;
+        Play.Member(2).level = 3;
+        Play.Member(3).level = 3;
         Play.Do("press UICharacter2SummaryPortrait", "wait 0.3", "press UICharacterSheetMagic", "wait 0.6");
-        Assert.True(Active("UICasterPanelDescriptorCollection"));
-        Assert.True(Enabled("CasterDescriptor2"));
-        Assert.False(Enabled("CasterDescriptor3"));
-        Assert.False(Enabled("GUI_CharacterSheet_Hide"));
+        Assert.True(Play.Active("UICasterPanelDescriptorCollection"));
+        Assert.True(Play.Enabled("CasterDescriptor2"));
+        Assert.False(Play.Enabled("CasterDescriptor3"));
+        Assert.False(Play.Enabled("GUI_CharacterSheet_Hide"));
         Play.Do("press CasterDescriptor1", "wait 0.6");
         Assert.Equal("[FFCC00]Sparks[FFFFFF] (1 MP)\nDes <tincelles frappent le monstre en face pour 6 à 12 points de dommages.", Play.Text("UICasterPanelDescriptorLabel"));
         Play.Do("press CasterDescriptor2", "wait 0.6");
         Assert.Contains("pendant 6 tours", Play.Text("UICasterPanelDescriptorLabel"));
         Play.Do("press GUI_MagicPanelDescriptor_CloseCaster", "wait 0.6");
-        Assert.False(Active("UICasterPanelDescriptorCollection"));
-        Assert.True(Enabled("GUI_CharacterSheet_Hide"));
+        Assert.False(Play.Active("UICasterPanelDescriptorCollection"));
+        Assert.True(Play.Enabled("GUI_CharacterSheet_Hide"));
         Play.Do("press GUI_CharacterSheet_NextCharacter", "wait 0.6", "press UICharacterSheetMagic", "wait 0.6", "press ShamanDescriptor1", "wait 0.6");
         Assert.Contains("regagne 4 à 7 HP", Play.Text("UIShamanPanelDescriptorLabel"));
     }
@@ -74,24 +59,24 @@ public class MagicTests
     public void D14_SlotsOpenByLevelAndManaAndCombatSlotsCloseOnTheSheet()
     {
         Play.InDungeon();
-        Member(2).level = 5;
-        Member(2).mpRemain = 2;
+        Play.Member(2).level = 5;
+        Play.Member(2).mpRemain = 2;
         Play.Do("press GUI_Action_Magic2", "wait 0.6");
-        Assert.True(Active("UICasterPanelCollection"));
+        Assert.True(Play.Active("UICasterPanelCollection"));
         Assert.False(Core.instance.movementEnabled);
-        Assert.Equal(new[] { true, true, false }, new[] { Enabled("Caster1"), Enabled("Caster2"), Enabled("Caster3") });
+        Assert.Equal(new[] { true, true, false }, new[] { Play.Enabled("Caster1"), Play.Enabled("Caster2"), Play.Enabled("Caster3") });
         Play.Do("press GUI_MagicPanel_CloseCaster", "wait 0.6");
-        Assert.False(Active("UICasterPanelCollection"));
+        Assert.False(Play.Active("UICasterPanelCollection"));
         Assert.True(Core.instance.movementEnabled);
         Core.instance.viewingCharacterSheet = true;
-        Member(3).mpRemain = 0;
+        Play.Member(3).mpRemain = 0;
         Play.Do("press GUI_Action_Magic3", "wait 0.6");
-        Assert.False(Enabled("Shaman1"));
-        Member(3).mpRemain = 9;
-        Member(3).level = 3;
+        Assert.False(Play.Enabled("Shaman1"));
+        Play.Member(3).mpRemain = 9;
+        Play.Member(3).level = 3;
         Play.Do("press GUI_MagicPanel_CloseShaman", "wait 0.6", "press GUI_Action_Magic3", "wait 0.6");
-        Assert.True(Enabled("Shaman1"));
-        Assert.False(Enabled("Shaman2"));
+        Assert.True(Play.Enabled("Shaman1"));
+        Assert.False(Play.Enabled("Shaman2"));
     }
 
     [Fact]
@@ -102,11 +87,11 @@ public class MagicTests
         Cast(2, "Caster1");
         Assert.InRange(Rat().hpRemain, 12 - 8, 12 - 4);
         Assert.Equal(Rat().hpRemain / 12f, Engine.Objects.First("UIMonsterHealth").GetComponent<UISlider>().sliderValue, 3);
-        Assert.Equal(99, Member(2).mpRemain);
-        Assert.True(Member(2).coolingDown);
-        Assert.False(Active("UICasterPanelCollection"));
+        Assert.Equal(99, Play.Member(2).mpRemain);
+        Assert.True(Play.Member(2).coolingDown);
+        Assert.False(Play.Active("UICasterPanelCollection"));
         Play.Do("wait 5");
-        Assert.False(Member(2).coolingDown);
+        Assert.False(Play.Member(2).coolingDown);
         int hp = Rat().hpRemain;
         Rat().magicResistance = 100;
         Cast(2, "Caster1");
@@ -120,12 +105,12 @@ public class MagicTests
         AtTheRat(level: 1);
         Monster rat = Rat();
         rat.hpRemain = 1;
-        int xp = Member(0).xp;
+        int xp = Play.Member(0).xp;
         Cast(2, "Caster1");
-        Assert.Equal(xp + 50, Member(0).xp);
+        Assert.Equal(xp + 50, Play.Member(0).xp);
         Assert.True(Feedback.instance.Messages.Any(message => message.Contains("est mort")));
         rat.AdjustMonsterHPs(-5, true, false);
-        Assert.Equal(xp + 50, Member(0).xp);
+        Assert.Equal(xp + 50, Play.Member(0).xp);
         Play.Do("wait 0.1");
         Assert.Null(GameObject.Find("Monster"));
         Play.Do("wait 5", "press GUI_Action_Magic2", "wait 0.6", "press Caster1", "wait 0.6");
@@ -140,13 +125,13 @@ public class MagicTests
         Assert.All(Party.instance.Characters, character => Assert.Equal(4, character.StatusEffects.Single(effect => effect.origin == "Armor").amount));
         Play.Do("wait 5");
         Cast(2, "Caster2");
-        Assert.Single(Member(0).StatusEffects.Where(effect => effect.origin == "Armor"));
+        Assert.Single(Play.Member(0).StatusEffects.Where(effect => effect.origin == "Armor"));
         Play.Do("wait 5");
         Cast(2, "Caster3");
         Assert.Equal(4, Rat().StatusEffects.Single(effect => effect.effect == Core.Effect.Stun).duration);
         Play.Do("wait 5");
         Cast(2, "Caster4");
-        Assert.Equal(3, Member(1).StatusEffects.Single(effect => effect.origin == "Empower").amount);
+        Assert.Equal(3, Play.Member(1).StatusEffects.Single(effect => effect.origin == "Empower").amount);
         Play.Do("wait 5");
         Rat().magicResistance = 30;
         Cast(2, "Caster5");
@@ -154,8 +139,8 @@ public class MagicTests
         Rat().magicResistance = 0;
         Play.Do("wait 5");
         Cast(2, "Caster6");
-        Assert.Equal(5, Member(2).StatusEffects.Single(effect => effect.effect == Core.Effect.Immunity).duration);
-        Assert.Empty(Member(1).StatusEffects.Where(effect => effect.effect == Core.Effect.Immunity));
+        Assert.Equal(5, Play.Member(2).StatusEffects.Single(effect => effect.effect == Core.Effect.Immunity).duration);
+        Assert.Empty(Play.Member(1).StatusEffects.Where(effect => effect.effect == Core.Effect.Immunity));
         Play.Do("wait 5");
         Cast(2, "Caster7");
         Assert.Equal(new Vector3(0f, 0f, 0f), Rat().transform.position);
@@ -172,9 +157,9 @@ public class MagicTests
             character.hpRemain = 50;
         }
         Cast(3, "Shaman1");
-        int healed = Member(0).hpRemain - 50;
+        int healed = Play.Member(0).hpRemain - 50;
         Assert.InRange(healed, 14, 17);
-        Assert.Equal(50 + healed, Member(1).hpRemain);
+        Assert.Equal(50 + healed, Play.Member(1).hpRemain);
         Play.Do("wait 5");
         Cast(3, "Shaman2");
         Assert.Equal(8, Rat().ac);
@@ -189,24 +174,24 @@ public class MagicTests
         Play.Do("wait 5");
         Cast(3, "Shaman5");
         Cast(3, "Shaman5");
-        Assert.Single(Member(2).StatusEffects.Where(effect => effect.origin == "Regenerate"));
-        Assert.Equal(7, Member(2).StatusEffects.Single(effect => effect.origin == "Regenerate").duration);
+        Assert.Single(Play.Member(2).StatusEffects.Where(effect => effect.origin == "Regenerate"));
+        Assert.Equal(7, Play.Member(2).StatusEffects.Single(effect => effect.origin == "Regenerate").duration);
         Play.Do("wait 5");
-        int mana = Member(3).mpRemain;
+        int mana = Play.Member(3).mpRemain;
         Cast(3, "Shaman6");
-        Assert.Equal(mana, Member(3).mpRemain);
+        Assert.Equal(mana, Play.Member(3).mpRemain);
     }
 
     [Fact]
     public void D14_ResurrectRaisesOnlyTheFallen()
     {
         AtTheRat();
-        Member(1).hpRemain = 0;
-        Member(0).hpRemain = 5;
+        Play.Member(1).hpRemain = 0;
+        Play.Member(0).hpRemain = 5;
         Cast(3, "Shaman7");
-        Assert.Equal(1, Member(1).hpRemain);
-        Assert.Equal(5, Member(0).hpRemain);
-        Assert.Equal(93, Member(3).mpRemain);
+        Assert.Equal(1, Play.Member(1).hpRemain);
+        Assert.Equal(5, Play.Member(0).hpRemain);
+        Assert.Equal(93, Play.Member(3).mpRemain);
     }
 
     [Fact]
@@ -260,7 +245,7 @@ public class MagicTests
         Play.Do("wait 1");
         Assert.Equal("2", Location.instance.location);
         Assert.Equal(new Vector3(0f, 0f, 30f), Player.instance.MyTransform.position);
-        Assert.False(Active("UICharacterSheetCollection"));
+        Assert.False(Play.Active("UICharacterSheetCollection"));
     }
 
     [Fact]
@@ -270,8 +255,8 @@ public class MagicTests
         Play.Do("press UICharacter1SummaryPortrait", "wait 0.3", "press GUI_ConduitDestination_Select1", "wait 0.3");
         Assert.Contains("déjà dans cette zone", Feedback.instance.Messages.Last());
         Play.Do("press UICharacter1SummaryPortrait", "wait 0.3", "press GUI_ConduitDestination_Close", "wait 0.6");
-        Assert.False(Active("UIConduitDestinationCollection"));
-        Assert.True(Active("UICharacterSheetCollection"));
+        Assert.False(Play.Active("UIConduitDestinationCollection"));
+        Assert.True(Play.Active("UICharacterSheetCollection"));
         Play.Do("press GUI_CharacterSheet_Hide", "wait 0.3", "press UICharacter1SummaryPortrait", "wait 0.3", "press GUI_ConduitDestination_Select2", "wait 1.5");
         Assert.Equal("2", Location.instance.location);
         Assert.Equal("2", Core.instance.destinationLocation);

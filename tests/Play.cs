@@ -36,6 +36,21 @@ public static class Play
         }
     }
 
+    public static Character Member(int index)
+    {
+        return global::Party.instance.Characters[index];
+    }
+
+    public static bool Active(string name)
+    {
+        return Engine.Objects.First(name).activeInHierarchy;
+    }
+
+    public static bool Enabled(string name)
+    {
+        return Engine.Objects.First(name).GetComponent<UIButton>().isEnabled;
+    }
+
     public static string Text(string name)
     {
         return Engine.Objects.First(name).GetComponent<UILabel>().text;
