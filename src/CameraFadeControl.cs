@@ -17,6 +17,15 @@ public class CameraFadeControl : MonoBehaviour
         InvokeRepeating("StepFade", 0f, Time.deltaTime);
     }
 
+    /// <summary>
+    /// A new scene starts clear.
+    /// </summary>
+    private void OnLevelWasLoaded()
+    {
+        CancelInvoke("StepFade");
+        fadeLevel = 0f;
+    }
+
     private void StepFade()
     {
         fadeLevel = fadeDuration > 0f ? Mathf.Clamp01(fadeLevel + Time.deltaTime / fadeDuration) : 1f;

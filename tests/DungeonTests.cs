@@ -206,16 +206,22 @@ public class DungeonTests
         {
             character.hpRemain = 0;
         }
-        Play.Do("wait 5.5");
+        for (int frame = 0; frame < 300 && !Play.Active("UIGameOverCollection"); frame++)
+        {
+            Engine.Step();
+        }
         Assert.True(Play.Active("UIGameOverCollection"));
         Assert.Equal("Le groupe est an<anti...", Play.Text("UIGameOverLabel"));
         Assert.False(GameObject.Find("Monster").GetComponent<Monster>().isActive);
         Assert.False(Core.instance.movementEnabled);
-        Play.Do("wait 3.2");
+        Play.Do("wait 4.1");
         Assert.Equal(1f, Camera.main.GetComponent<CameraFadeControl>().fadeLevel);
-        Play.Do("wait 6");
+        Assert.NotNull(GameObject.Find("Location"));
+        Play.Do("wait 0.5");
         Assert.True(Play.Active("UIMainMenuCollection"));
         Assert.False(Play.Active("UIGameOverCollection"));
+        Assert.Equal(0f, Camera.main.GetComponent<CameraFadeControl>().fadeLevel);
+        Play.Do("wait 10");
         Assert.Single(Player.instance.asSfx.played.Where(clip => clip.name == "soundGameOver"));
     }
 

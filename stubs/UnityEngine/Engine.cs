@@ -90,6 +90,10 @@ namespace UnityEngine
                     Wake(gameObject);
                 }
             }
+            foreach (GameObject gameObject in objects.Take(before).ToList())
+            {
+                gameObject.SendMessage("OnLevelWasLoaded", null, SendMessageOptions.DontRequireReceiver);
+            }
         }
 
         /// <summary>Runs one frame.</summary>
