@@ -435,6 +435,19 @@ public static class Scenes
         return marker;
     }
 
+    /// <summary>An NPC with its store: its portrait is "npc_" and its name in lower case.</summary>
+    private static NPCDialogue Npc(string name, Type store, Vector3 position, string conversation, string quips)
+    {
+        GameObject npc = Make(name, null, typeof(RecordableObject), typeof(BoxCollider), typeof(Animation), typeof(NPCDialogue), store);
+        npc.transform.position = position;
+        npc.GetComponent<RecordableObject>().SetGlobalId("npc_" + name.ToLower());
+        NPCDialogue talk = npc.GetComponent<NPCDialogue>();
+        talk.image = "npc_" + name.ToLower();
+        talk.conversationText = conversation;
+        talk.quipsText = quips;
+        return talk;
+    }
+
     private static GameObject Item(string prefab, string globalId, Vector3 position)
     {
         GameObject item = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefab, typeof(GameObject)), position, Quaternion.identity);
@@ -539,26 +552,12 @@ public static class Scenes
         spawner.transform.position = Square(0, 4, 1f);
         spawner.MonsterPrefab = (GameObject)Resources.Load("Mon_Rat", typeof(GameObject));
 
-        GameObject trader = Make("Vendor", null, typeof(RecordableObject), typeof(BoxCollider), typeof(Animation), typeof(NPCDialogue), typeof(NPCVendor));
-        trader.transform.position = Square(3, 0, 1f);
-        trader.GetComponent<RecordableObject>().SetGlobalId("npc_vendor");
-        NPCDialogue vendorTalk = trader.GetComponent<NPCDialogue>();
-        vendorTalk.image = "npc_vendor";
-        vendorTalk.conversationText = "1|N|Bienvenue, voyageurs. J'ai des flèches, des cannes et des rations.\n2|A|Montrez-nous ce que vous avez.";
-        vendorTalk.quipsText = "Revenez quand vous voulez, la boutique est ouverte.\nDes flèches, toujours des flèches!\nUne ration pour la route?";
-        vendorTalk.Targets.Add("Brazier:DisableParticles");
+        Npc("Vendor", typeof(NPCVendor), Square(3, 0, 1f), "1|N|Bienvenue, voyageurs. J'ai des flèches, des cannes et des rations.\n2|A|Montrez-nous ce que vous avez.", "Revenez quand vous voulez, la boutique est ouverte.\nDes flèches, toujours des flèches!\nUne ration pour la route?").Targets.Add("Brazier:DisableParticles");
         for (int i = 1; i <= 3; i++)
         {
             Make("_VendorSpawn" + i, null).transform.position = Square(1, 1) + new Vector3(i - 2, 0f, 2f);
         }
-
-        GameObject inn = Make("Innkeeper", null, typeof(RecordableObject), typeof(BoxCollider), typeof(Animation), typeof(NPCDialogue), typeof(NPCInnkeeper));
-        inn.transform.position = Square(3, 1, 1f);
-        inn.GetComponent<RecordableObject>().SetGlobalId("npc_innkeeper");
-        NPCDialogue innTalk = inn.GetComponent<NPCDialogue>();
-        innTalk.image = "npc_innkeeper";
-        innTalk.conversationText = "1|N|Une chambre et des rations pour le groupe, vingt-cinq pièces.";
-        innTalk.quipsText = "Le lit est chaud et la soupe aussi.\nReposez-vous bien.\nLa chambre vous attend.";
+        Npc("Innkeeper", typeof(NPCInnkeeper), Square(3, 1, 1f), "1|N|Une chambre et des rations pour le groupe, vingt-cinq pièces.", "Le lit est chaud et la soupe aussi.\nReposez-vous bien.\nLa chambre vous attend.");
 
         GameObject lockObject = Make("Keyhole", null, typeof(Keyhole));
         lockObject.transform.position = Square(0, 4) + new Vector3(-5f, 1f, 0f);

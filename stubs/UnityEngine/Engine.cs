@@ -285,28 +285,39 @@ namespace UnityEngine
         /// <summary>Calls a method by name, private ones too, with the value when it takes one.</summary>
         internal static bool CallMethod(Component target, string methodName, object value)
         {
-            for (Type type = target.GetType(); type != null && type != typeof(Component); type = type.BaseType)
+            foreach (MethodInfo method in MethodsNamed(target.GetType(), methodName))
             {
-                foreach (MethodInfo method in type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                ParameterInfo[] parameters = method.GetParameters();
+                if (parameters.Length == 0)
                 {
-                    if (method.Name != methodName)
-                    {
-                        continue;
-                    }
-                    ParameterInfo[] parameters = method.GetParameters();
-                    if (parameters.Length == 0)
-                    {
-                        method.Invoke(target, null);
-                        return true;
-                    }
-                    if (parameters.Length == 1 && (value == null || parameters[0].ParameterType.IsInstanceOfType(value)))
-                    {
-                        method.Invoke(target, new[] { value });
-                        return true;
-                    }
+                    method.Invoke(target, null);
+                    return true;
+                }
+                if (parameters.Length == 1 && (value == null || parameters[0].ParameterType.IsInstanceOfType(value)))
+                {
+                    method.Invoke(target, new[] { value });
+                    return true;
                 }
             }
             return false;
+        }
+
+        private static readonly Dictionary<(Type, string), MethodInfo[]> methodsByName = new Dictionary<(Type, string), MethodInfo[]>();
+
+        /// <summary>The type's methods of that name, its own first, then its bases' (looked up once).</summary>
+        private static MethodInfo[] MethodsNamed(Type type, string methodName)
+        {
+            if (!methodsByName.TryGetValue((type, methodName), out MethodInfo[] methods))
+            {
+                List<MethodInfo> found = new List<MethodInfo>();
+                for (Type declaring = type; declaring != null && declaring != typeof(Component); declaring = declaring.BaseType)
+                {
+                    found.AddRange(declaring.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(m => m.Name == methodName));
+                }
+                methods = found.ToArray();
+                methodsByName[(type, methodName)] = methods;
+            }
+            return methods;
         }
 
         /// <summary>Instantiate: a copy of the object with its components' fields and its children.</summary>
