@@ -543,7 +543,7 @@ public class Core : MonoBehaviour
             SlotKeys(slot).Clear();
             if (keys.Length > 0)
             {
-                SlotKeys(slot).AddRange(keys.Split('|'));
+                SlotKeys(slot).AddRange(System.Array.FindAll(keys.Split('|'), PlayerPrefs.HasKey));
             }
         }
     }

@@ -114,6 +114,7 @@ public class GUI_CharacterCreation_Forward : MonoBehaviour
                     PlayerPrefs.DeleteKey(text);
                 }
             }
+            Core.instance.Slot1Keys.Clear();
         }
 
         if (Core.instance.gameSlot == 2)
@@ -125,6 +126,7 @@ public class GUI_CharacterCreation_Forward : MonoBehaviour
                     PlayerPrefs.DeleteKey(text2);
                 }
             }
+            Core.instance.Slot2Keys.Clear();
         }
 
         if (Core.instance.gameSlot == 3)
@@ -136,6 +138,7 @@ public class GUI_CharacterCreation_Forward : MonoBehaviour
                     PlayerPrefs.DeleteKey(text3);
                 }
             }
+            Core.instance.Slot3Keys.Clear();
         }
 
         // Party setup and the scene load come last, after the party data and save slot are

@@ -736,6 +736,10 @@ public class Party : MonoBehaviour
                     character.Inventory.Add(item);
                 }
             }
+            foreach (string equipped in new[] { character.equipAmulet, character.equipArmor, character.equipRing1, character.equipRing2, character.equipShield, character.equipWeapon })
+            {
+                MarkFirstEquipped(index, equipped);
+            }
         }
 
         // If the save holds a wholly fallen party, the first character gets 1 HP. Otherwise the

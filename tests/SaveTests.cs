@@ -4,13 +4,15 @@ using Xunit;
 /// <summary>Jobs T9 and D25, and D7's save: a game saved in one run comes back in the next.</summary>
 public class SaveTests
 {
-    /// <summary>A party that carried a sword, talked in the zone and lit the conduit, saved in slot 1.</summary>
+    /// <summary>A party that carried a sword and a shield in hand, talked in the zone and lit the conduit, saved in slot 1.</summary>
     private static void SavedGame()
     {
         Play.InDungeon();
         Party.instance.coins = 42;
         Party.instance.traditionalControls = true;
         Play.Do("touch Itm_LongSword_sword1", "press GUI_ItemPickup_CharacterSelect2", "wait 0.6");
+        Play.Do("touch Itm_Shield_shield1", "press GUI_ItemPickup_CharacterSelect0", "wait 0.6", "press UICharacter0SummaryPortrait", "wait 0.3");
+        Play.Do("select UICharacterSheetEquipShieldList Bouclier rond", "press GUI_CharacterSheet_Hide", "wait 0.3");
         Play.Do("press GUI_Movement_Forward", "wait 1", "press GUI_Movement_Forward", "wait 1");
         for (int line = 0; line < 3; line++)
         {
@@ -36,6 +38,8 @@ public class SaveTests
         Assert.Equal("Épée longue", Party.instance.Characters[2].Inventory[0].caption);
         Assert.Equal(2, Party.instance.Characters[2].Inventory[0].owner);
         Assert.Equal(42, Party.instance.coins);
+        // The shield still counts: 10 + 2 + agility 14 (+2).
+        Assert.Equal(14, Party.instance.Characters[0].ac);
         Assert.True(Party.instance.traditionalControls);
         Assert.Equal(new[] { "1" }, Core.instance.ActivatedConduits.ToArray());
         Assert.NotNull(GameObject.Find("Location"));
@@ -53,5 +57,10 @@ public class SaveTests
         Play.NewGame(1);
         Assert.False(PlayerPrefs.HasKey("1:coins"));
         Assert.False(PlayerPrefs.HasKey("1:character2_inventory"));
+        // Left without saving, the slot holds no save, in this run and the next.
+        Play.Do("press UIButtonGameStatus", "wait 0.3", "press UIPartySheetMainMenuButton", "wait 0.6", "press GUI_PartySheet_MainMenu_Yes", "wait 0.6");
+        Assert.False(Play.Enabled("UIMainMenuButtonLoadGame"));
+        Play.Start(keepSaves: true);
+        Assert.False(Play.Enabled("UIMainMenuButtonLoadGame"));
     }
 }
