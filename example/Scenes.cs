@@ -460,7 +460,8 @@ public static class Scenes
     /// <summary>
     /// The dungeon, the same few squares for every location: start at (0,0) facing north, a
     /// pressure plate north of it with a passage east to the stairs, a conversation zone, a conduit
-    /// square, and a monster at the end. Traders, a keyhole and a journal stand out of the way.
+    /// square, and at the end a monster in location 1, a monster spawner in the others. Traders, a
+    /// keyhole and a journal stand out of the way.
     /// </summary>
     private static void BuildLoader()
     {
@@ -544,13 +545,19 @@ public static class Scenes
         conduit.transform.position = Square(0, 3);
         Box(conduit, new Vector3(8f, 2f, 8f), true);
 
-        GameObject monster = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Mon_Rat", typeof(GameObject)), Square(0, 4, 1f), Quaternion.Euler(0f, 180f, 0f));
-        monster.name = "Monster";
-        monster.GetComponent<RecordableObject>().SetGlobalId("monster" + here);
-        named[monster.name] = monster;
-        MonsterSpawner spawner = Make("MonsterSpawner", null, typeof(Renderer), typeof(MonsterSpawner)).GetComponent<MonsterSpawner>();
-        spawner.transform.position = Square(0, 4, 1f);
-        spawner.MonsterPrefab = (GameObject)Resources.Load("Mon_Rat", typeof(GameObject));
+        if (here == "1")
+        {
+            GameObject monster = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Mon_Rat", typeof(GameObject)), Square(0, 4, 1f), Quaternion.Euler(0f, 180f, 0f));
+            monster.name = "Monster";
+            monster.GetComponent<RecordableObject>().SetGlobalId("monster" + here);
+            named[monster.name] = monster;
+        }
+        else
+        {
+            MonsterSpawner spawner = Make("MonsterSpawner", null, typeof(Renderer), typeof(MonsterSpawner)).GetComponent<MonsterSpawner>();
+            spawner.transform.position = Square(0, 4, 1f);
+            spawner.MonsterPrefab = (GameObject)Resources.Load("Mon_Rat", typeof(GameObject));
+        }
 
         Npc("Vendor", typeof(NPCVendor), Square(3, 0, 1f), "1|N|Bienvenue, voyageurs. J'ai des flèches, des cannes et des rations.\n2|A|Montrez-nous ce que vous avez.", "Revenez quand vous voulez, la boutique est ouverte.\nDes flèches, toujours des flèches!\nUne ration pour la route?").Targets.Add("Brazier:DisableParticles");
         for (int i = 1; i <= 3; i++)

@@ -413,11 +413,19 @@ public class Core : MonoBehaviour
     /// <summary>
     /// "playing" and "coolingDownN" (character N rests after casting while play goes on): the party
     /// can move. "playingFocused" (a window has the player's attention) and "playingLookingDown"
-    /// (only looking back up is allowed): it cannot.
+    /// (only looking back up is allowed): it cannot. "coolingDownN" switches off the action button
+    /// of place N until "playing" gives every action button back.
     /// </summary>
     public void SetInterfaceMode(string mode)
     {
         movementEnabled = mode != "playingFocused" && mode != "playingLookingDown";
+        foreach (GUI_Action_Magic action in UICharacterSummaryCollection.GetComponentsInChildren<GUI_Action_Magic>(true))
+        {
+            if (mode == "playing" || mode == "coolingDown" + action.characterIndex)
+            {
+                action.GetComponent<UIButton>().isEnabled = mode == "playing";
+            }
+        }
     }
 
     public void SetPlayerPrefFloat(string key, float value)

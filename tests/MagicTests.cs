@@ -90,6 +90,9 @@ public class MagicTests
         Assert.Equal(99, Play.Member(2).mpRemain);
         Assert.True(Play.Member(2).coolingDown);
         Assert.False(Play.Active("UICasterPanelCollection"));
+        // Only the caster waits out the turn; the next cast below takes the button again.
+        Assert.StartsWith("erreur", Commands.Execute("press GUI_Action_Magic2"));
+        Assert.True(Play.Enabled("GUI_Action_Magic3"));
         Play.Do("wait 5");
         Assert.False(Play.Member(2).coolingDown);
         int hp = Rat().hpRemain;
@@ -173,6 +176,7 @@ public class MagicTests
         Cast(3, "Shaman4");
         Play.Do("wait 5");
         Cast(3, "Shaman5");
+        Play.Do("wait 5");
         Cast(3, "Shaman5");
         Assert.Single(Play.Member(2).StatusEffects.Where(effect => effect.origin == "Regenerate"));
         Assert.Equal(7, Play.Member(2).StatusEffects.Single(effect => effect.origin == "Regenerate").duration);
@@ -204,17 +208,22 @@ public class MagicTests
         Assert.Equal(12, Rat().ac);
     }
 
+    /// <summary>Up the stairs to location 2, where the spawner stands, with Random seeded there.</summary>
+    private static void UpTheStairs(int seed)
+    {
+        Play.InDungeon();
+        Play.Do("press GUI_Movement_Forward", "wait 1", "press GUI_Movement_TurnRight", "wait 1", "press GUI_Movement_Forward", "wait 1");
+        Random.seed = seed;
+        Play.Do("press GUI_Movement_Forward", "wait 0.2");
+        Assert.Equal("2", Location.instance.location);
+    }
+
     [Fact]
     public void D15_TheSpawnerAddsARatHalfOfTheTimeOnceAllAreSpawned()
     {
-        Play.Start(seed: 2);
-        Play.NewGame();
-        Rat().wasSpawned = true;
-        Random.seed = 1;
+        UpTheStairs(seed: 1);
         Play.Do("wait 2");
-        Monster[] rats = Object.FindObjectsOfType(typeof(Monster)) as Monster[];
-        Assert.Equal(2, rats.Length);
-        Monster spawned = rats.Single(rat => rat.name != "Monster");
+        Monster spawned = Assert.Single(Object.FindObjectsOfType(typeof(Monster)) as Monster[]);
         Assert.StartsWith("Mon_Rat(Clone):", spawned.GetComponent<RecordableObject>().globalId);
         Assert.True(spawned.wasSpawned);
         Assert.False(GameObject.Find("MonsterSpawner").renderer.enabled);
@@ -223,7 +232,8 @@ public class MagicTests
     [Fact]
     public void D15_NoSpawnWhileAnUnspawnedMonsterLives()
     {
-        Play.InDungeon();
+        UpTheStairs(seed: 1);
+        Object.Instantiate(Resources.Load("Mon_Rat", typeof(GameObject)), Vector3.zero, Quaternion.identity);
         Play.Do("wait 2");
         Assert.Single(Object.FindObjectsOfType(typeof(Monster)));
     }

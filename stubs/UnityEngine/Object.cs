@@ -236,15 +236,15 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInChildren<T>() where T : Component
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
         {
             List<T> found = new List<T>();
-            if (activeInHierarchy)
+            if (includeInactive || activeInHierarchy)
             {
                 found.AddRange(components.OfType<T>());
                 foreach (Transform child in transform)
                 {
-                    found.AddRange(child.gameObject.GetComponentsInChildren<T>());
+                    found.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
                 }
             }
             return found.ToArray();
