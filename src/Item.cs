@@ -81,10 +81,11 @@ public class Item : MonoBehaviour
     }
 
     /// <summary>
-    /// Lays the item on the floor, seen and touchable.
+    /// Lays the item on the floor, seen, touchable and no longer equipped.
     /// </summary>
     public void GroundItem()
     {
+        isEquipped = false;
         transform.position = new Vector3(transform.position.x, 0f, transform.position.z);
         if (renderer != null)
         {

@@ -623,8 +623,12 @@ public class Party : MonoBehaviour
         UISprite background1 = GetBarBackground(UICharacter1SummaryMP);
         UISprite background2 = GetBarBackground(UICharacter2SummaryMP);
         UISprite background3 = GetBarBackground(UICharacter3SummaryMP);
-        // Guerrier and Voleur bars get the empty background. Casters keep their default background
-        // sprite.
+        // Guerrier and Voleur bars get the empty background. Casters get the full one back, which a
+        // swap of places may have left to a non-caster.
+        foreach (UISprite background in new[] { background0, background1, background2, background3 })
+        {
+            background.spriteName = "bar_full_vertical";
+        }
         if (IsNonCaster(Characters[0]))
         {
             background0.spriteName = "bar_empty_vertical";

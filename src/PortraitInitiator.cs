@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Sets the four summary portraits from the party: "f" or "m" by gender, then the portrait number.
+/// Sets the four summary portraits from the party: "f" or "m" by gender, then the portrait number,
+/// and the HP and MP bars under them.
 /// </summary>
 public class PortraitInitiator : MonoBehaviour
 {
@@ -32,5 +33,7 @@ public class PortraitInitiator : MonoBehaviour
             Character character = Party.instance.Characters[index];
             portraits[index].GetComponent<UISprite>().spriteName = (character.gender == "-F-" ? "f" : "m") + character.portrait;
         }
+        Party.instance.InitManaBars();
+        Party.instance.UpdateCharacterBars();
     }
 }

@@ -42,6 +42,7 @@ public class SheetTests
         Play.Do("press GUI_CharacterSheet_PreviousCharacter", "wait 0.6", "press GUI_CharacterSheet_PreviousCharacter", "wait 0.6", "press GUI_CharacterSheet_PreviousCharacter", "wait 0.6");
         Assert.Equal(3, Core.instance.characterSheetCharacterIndex);
         string shaman = Play.Member(3).caption;
+        Play.Member(3).hpRemain = Play.Member(3).hpTotal / 2;
         Play.Do("press GUI_CharacterSheet_SwapPlaces0", "wait 0.1");
         Assert.Equal(shaman, Play.Member(0).caption);
         Assert.Equal("Guerrier", Play.Member(3).profession);
@@ -49,6 +50,11 @@ public class SheetTests
         Play.Do("press GUI_CharacterSheet_Hide", "wait 0.3");
         Assert.False(Play.Active("UICharacterSheetCollection"));
         Assert.True(Core.instance.movementEnabled);
+        // The bars under each portrait are that member's.
+        Assert.InRange(Engine.Objects.First("UICharacter0SummaryHP").GetComponent<UISlider>().sliderValue, 0.4f, 0.6f);
+        Assert.Equal(1f, Engine.Objects.First("UICharacter3SummaryHP").GetComponent<UISlider>().sliderValue);
+        Assert.Equal("bar_full_vertical", Engine.Objects.First("UICharacter0SummaryMP").transform.FindChild("Background").GetComponent<UISprite>().spriteName);
+        Assert.Equal("bar_empty_vertical", Engine.Objects.First("UICharacter3SummaryMP").transform.FindChild("Background").GetComponent<UISprite>().spriteName);
     }
 
     [Fact]
@@ -93,6 +99,7 @@ public class SheetTests
         PickUp("Itm_LongSword_sword1", 0);
         Item sword = Play.Member(0).Inventory[0];
         Sheet(0);
+        Play.Do("select UICharacterSheetEquipWeaponList Épée longue");
         Play.Do("press UICharacterSheetInventorySlot0", "wait 0.1", "press UICharacterSheetItemDropButton", "wait 0.1");
         Assert.Empty(Play.Member(0).Inventory);
         Assert.Equal(-1, sword.owner);
@@ -103,6 +110,8 @@ public class SheetTests
         Play.Do("press GUI_CharacterSheet_Hide", "wait 0.3");
         PickUp(sword.name, 2);
         Assert.Same(sword, Play.Member(2).Inventory[0]);
+        // Whoever picks it up carries it unequipped.
+        Assert.False(sword.isEquipped);
     }
 
     [Fact]
