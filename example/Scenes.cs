@@ -182,7 +182,7 @@ public static class Scenes
         Make("GUI__Logic_MainMenu", null, typeof(GUI__Logic_MainMenu), typeof(CursorSettings));
         BindCore(core);
         // The in-game panels are hidden on the title screen.
-        foreach (string panel in new[] { "UICharacterSummaryCollection", "UIMovementCollection", "UICharacterSheetCollection", "UIPartySheetCollection", "UIPartySheetAutomap", "UIGameOverCollection", "UIDialogCollection" })
+        foreach (string panel in new[] { "UICharacterSummaryCollection", "UIMovementCollection", "UICharacterSheetCollection", "UIPartySheetCollection", "UIPartySheetAutomap", "UIGameOverCollection", "UIDialogCollection", "UIQuitYesNoCollection" })
         {
             NGUITools.SetActive((GameObject)typeof(Core).GetField(panel).GetValue(core), false);
         }
@@ -191,7 +191,7 @@ public static class Scenes
     /// <summary>What outlives scene loads: Core with the in-game UI, the party, the player and its camera.</summary>
     private static Core BuildKept()
     {
-        Core core = Make("_Core", null, typeof(Core), typeof(Feedback), typeof(PortraitInitiator), typeof(TouchControl)).GetComponent<Core>();
+        Core core = Make("_Core", null, typeof(Core), typeof(Feedback), typeof(PortraitInitiator)).GetComponent<Core>();
         Make("_GlobalManagers", core.gameObject);
         Make("Party", null, typeof(Party));
 
@@ -224,9 +224,6 @@ public static class Scenes
         mainCamera.tag = "MainCamera";
         mainCamera.transform.localPosition = new Vector3(0f, 1f, 0f);
         mainCamera.GetComponent<Camera>().fieldOfView = 85f;
-        GameObject automapCamera = Make("AutomapCamera", core.gameObject, typeof(Camera));
-        core.AutomapCamera = automapCamera.GetComponent<Camera>();
-        core.AutomapCamera.enabled = false;
 
         BuildGameUI(Make("UI Root (Jeu)", core.gameObject));
         return core;
@@ -477,6 +474,12 @@ public static class Scenes
         location.AutomapLegendWest = (GameObject)Resources.Load("Automap_West", typeof(GameObject));
         location.TraditionalControls.Add(Core.instance.UIMovementCollection.transform.FindChild("GUI_Movement_StrafeLeft").gameObject);
         location.TraditionalControls.Add(Core.instance.UIMovementCollection.transform.FindChild("GUI_Movement_StrafeRight").gameObject);
+
+        // Built anew with each dungeon, so a party sheet left open by a return to the title leaves
+        // neither touch off nor the automap camera on.
+        Make("TouchControl", null, typeof(TouchControl));
+        Core.instance.AutomapCamera = Make("AutomapCamera", null, typeof(Camera)).GetComponent<Camera>();
+        Core.instance.AutomapCamera.enabled = false;
 
         Movement movement = Make("Movement", null, typeof(Movement)).GetComponent<Movement>();
         movement.soundFootstep1 = Clip("footstep1", 0.3f);

@@ -20,6 +20,7 @@ public class GUI_PartySheet_MainMenu_Yes : MonoBehaviour
         // Re-enabled before leaving, since these objects may persist into the next scene.
         Core.instance.UIPartySheetMainMenuButton.GetComponent<UIButton>().isEnabled = true;
         Core.instance.UIPartySheetSaveGameButton.GetComponent<UIButton>().isEnabled = true;
+        Core.instance.worldInteractionEnabled = true;
         // Ambient audio is stopped by hand before MainMenu loads.
         Player.instance.asAmbient.Stop();
         Application.LoadLevel("MainMenu");

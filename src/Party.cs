@@ -558,7 +558,10 @@ public class Party : MonoBehaviour
         CalculateEnduranceTotal();
         enduranceRemain = enduranceTotal;
         // Both timers repeat by method name. The death check runs every turn duration and play
-        // time counts whole minutes.
+        // time counts whole minutes. A game started before in this run leaves its timers behind,
+        // so they are cancelled first.
+        CancelInvoke("CallDeathCheck");
+        CancelInvoke("UpdatePlayTime");
         InvokeRepeating("CallDeathCheck", Core.instance.turnDuration, Core.instance.turnDuration);
         InvokeRepeating("UpdatePlayTime", 60f, 60f);
     }
@@ -660,6 +663,7 @@ public class Party : MonoBehaviour
         coins = 0;
         arrows = 0;
         fishingRank = 20f;
+        playTimeMinutes = 0;
     }
 
     public void InventoryRemoveFirstFound(int characterIndex, string itemCaption)

@@ -251,6 +251,7 @@ public class DungeonTests
     public void D7_MainMenuAsksFirstThenLeavesForTheTitle()
     {
         Play.InDungeon();
+        Party.instance.playTimeMinutes = 5;
         Play.Do("press UIButtonGameStatus", "wait 0.3", "press UIPartySheetMainMenuButton", "wait 0.6");
         Assert.True(Play.Active("UIQuitYesNoCollection"));
         Assert.StartsWith("erreur", Commands.Execute("press UIPartySheetSaveGameButton"));
@@ -259,6 +260,15 @@ public class DungeonTests
         Play.Do("press UIPartySheetMainMenuButton", "wait 0.6", "press GUI_PartySheet_MainMenu_Yes", "wait 0.6");
         Assert.True(Play.Active("UIMainMenuCollection"));
         Assert.Null(GameObject.Find("Location"));
+        Assert.False(Play.Active("UIQuitYesNoCollection"));
+        // The next game takes touches, starts its play time at 0 and counts it once.
+        Play.NewGame();
+        Play.Do("press GUI_Tutorial_Close1", "wait 0.6", "touch Journal", "wait 0.1");
+        Assert.True(Play.Active("UIJournalCollection"));
+        Assert.False(Core.instance.AutomapCamera.enabled);
+        Assert.Equal(0, Party.instance.playTimeMinutes);
+        Play.Do("wait 60");
+        Assert.Equal(1, Party.instance.playTimeMinutes);
     }
 
     [Fact]
