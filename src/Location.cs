@@ -91,8 +91,6 @@ public class Location : MonoBehaviour
         Core.instance.SetInterfaceMode("playing");
         UpdateForSelectedControlScheme();
         Party.instance.CalculateCharacterStats();
-        Party.instance.InitManaBars();
-        Party.instance.UpdateCharacterBars();
         PortraitInitiator.instance.SetPortraits();
         if (isFirstVisit && location == "1")
         {
