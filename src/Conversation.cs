@@ -123,15 +123,15 @@ public class Conversation : MonoBehaviour
 		
 		if (conversationText.Length > 0)
 		{
-			string[] lines = conversationText.Split(new string[] { "\n" }, System.StringSplitOptions.None);
+			string[] lines = conversationText.Split(new string[] { "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 			
 			if (lines.Length > 0)
 			{
 				foreach (string line in lines)
 				{
 					// Each line has the format "index|preference|dialog". A line with fewer than
-					// three fields, or a non-numeric index, throws here, and that includes a
-					// trailing empty line.
+					// three fields, or a non-numeric index, throws here; blank lines are left out
+					// by the split above.
 					string[] parameters = line.Split(new string[] { "|" }, System.StringSplitOptions.None);
 					ConversationLine conversationLine = new ConversationLine()
 					{
@@ -562,7 +562,8 @@ public class Conversation : MonoBehaviour
 					int newUnusedSpeaker;
 					
 					// Repeats random picks until an unused index from 0 to 3 comes up. Once all
-					// four members are taken, this loop has no exit.
+					// four members are taken, each may speak again.
+					if (usedSpeakers.Count == 4) { usedSpeakers.Clear(); }
 					do { newUnusedSpeaker = Random.Range(0, 4);
 
 						if (!usedSpeakers.Contains(newUnusedSpeaker))

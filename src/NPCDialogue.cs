@@ -60,11 +60,10 @@ public class NPCDialogue : MonoBehaviour
 
                 if (Location.instance.location == "1" && Location.instance.isFirstVisit) {
                     // Quip 0 is kept for the first visit to location "1"; other quips draw from
-                    // index 1 up, so quipsText needs at least two lines or Random.Range(1, 1)
-                    // returns 1 and indexing fails.
+                    // index 1 up, or show quip 0 when it is the only one.
                     Core.instance.UIDialogLabel.GetComponent<UILabel>().text = Quips[0]; // scripted entry
                 } else {
-                    Core.instance.UIDialogLabel.GetComponent<UILabel>().text = Quips[Random.Range(1, Quips.Count)];
+                    Core.instance.UIDialogLabel.GetComponent<UILabel>().text = Quips[Mathf.Min(Random.Range(1, Quips.Count), Quips.Count - 1)];
                 }
             }
         } else {
@@ -135,9 +134,8 @@ public class NPCDialogue : MonoBehaviour
         // Split the text into lines
 
         if (conversationText.Length > 0) {
-            // Splits on "\n" only; a trailing newline gives an empty entry and int.Parse then
-            // throws.
-            string[] conversationEntries = conversationText.Split(new string[] { "\n" }, System.StringSplitOptions.None);
+            // Splits on "\n" only; blank lines, a trailing newline among them, are left out.
+            string[] conversationEntries = conversationText.Split(new string[] { "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
             if (conversationEntries.Length > 0) {
                 // Get individuals lines of conversation
@@ -250,8 +248,9 @@ public class NPCDialogue : MonoBehaviour
                 // Select a random person and make them the priotity speaker
                 bool selectedPerson = false;
 
-                // Loops until an unused member is drawn; with more than four distinct speaker
-                // groups every index is taken and this never ends.
+                // Loops until an unused member is drawn; once all four have spoken, each may speak
+                // again.
+                if (uniqueIndexes.Count == 4) { uniqueIndexes.Clear(); }
                 while (!selectedPerson) {
                     // Assign
                     int person = Random.Range(0, 4);

@@ -50,6 +50,49 @@ public class DialogueTests
         Assert.Equal(3, new[] { first, second, Portrait() }.Distinct().Count());
     }
 
+    /// <summary>Runs the step on its own thread, so that a step that never ends fails the test.</summary>
+    private static void Ends(System.Action step)
+    {
+        Assert.True(System.Threading.Tasks.Task.Run(step).Wait(5000), "the step never ended");
+    }
+
+    [Fact]
+    public void D17_BlankLinesAndMoreThanFourSpeakersStillPlay()
+    {
+        Play.InDungeon();
+        GameObject.Find("ConversationGate").GetComponent<Conversation>().conversationText = "1|A|Un.\n2|A|Deux.\n\n3|A|Trois.\n4|A|Quatre.\n5|A|Cinq.\n";
+        Ends(() => Core.instance.TriggerTargets(new System.Collections.Generic.List<string> { "ConversationGate" }));
+        Play.Do("wait 1.1");
+        for (int line = 1; line < 5; line++)
+        {
+            Play.Do("press GUI_Dialog_AdvanceConversation", "wait 0.3");
+        }
+        Assert.Equal("Cinq.", Play.Text("UIDialogLabel"));
+    }
+
+    [Fact]
+    public void D18_BlankLinesMoreThanFourSpeakersAndASingleQuipStillPlay()
+    {
+        Play.InDungeon();
+        Location.instance.isFirstVisit = false;
+        GameObject hermit = new GameObject("Hermit");
+        hermit.AddComponent<RecordableObject>();
+        hermit.AddComponent<BoxCollider>();
+        hermit.AddComponent<Animation>();
+        NPCDialogue talk = hermit.AddComponent<NPCDialogue>();
+        talk.conversationText = "1|N|Bonjour.\n\n2|A|Un.\n3|A|Deux.\n4|A|Trois.\n5|A|Quatre.\n6|A|Cinq.\n";
+        talk.quipsText = "Un seul mot.";
+        Play.Do("wait 0.1");
+        Ends(() => Play.Do("touch Hermit"));
+        for (int line = 1; line < 7; line++)
+        {
+            Play.Do("press GUI_Dialog_AdvanceConversation", "wait 0.3");
+        }
+        Assert.True(talk.isComplete);
+        Play.Do("touch Hermit");
+        Assert.Equal("Un seul mot.", Play.Text("UIDialogLabel"));
+    }
+
     private static void TalkToVendor()
     {
         Play.Do("touch Vendor");
