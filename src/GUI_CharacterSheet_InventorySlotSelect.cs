@@ -110,12 +110,8 @@ public class GUI_CharacterSheet_InventorySlotSelect : MonoBehaviour
                 UICharacterSheetItemDropButton.isEnabled = true;
             }
             UICharacterSheetItemGiveButton.isEnabled = true;
-            // The use button is only enabled here, never disabled; it keeps whatever state earlier
-            // code left.
-            if (Party.instance.Characters[this.characterIndex].Inventory[this.slotIndex].isInventoryUseable)
-            {
-                UICharacterSheetItemUseButton.isEnabled = true;
-            }
+            // The use button follows whether this item can be used.
+            UICharacterSheetItemUseButton.isEnabled = Party.instance.Characters[this.characterIndex].Inventory[this.slotIndex].isInventoryUseable;
             // Recorded last, and only for occupied slots, so drop, use and give act on this slot.
             Core.instance.characterSheetSlotIndex = this.slotIndex;
         }

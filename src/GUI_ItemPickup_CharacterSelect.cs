@@ -26,6 +26,10 @@ public class GUI_ItemPickup_CharacterSelect : MonoBehaviour
             newItem = Party.instance.Characters[Core.instance.characterSheetCharacterIndex].Inventory[Core.instance.characterSheetSlotIndex];
             Party.instance.Characters[characterIndex].Inventory.Add(newItem);
             Party.instance.Characters[Core.instance.characterSheetCharacterIndex].Inventory.RemoveAt(Core.instance.characterSheetSlotIndex);
+            // The receiver carries it unequipped, and both members' stats and the sheet follow.
+            newItem.isEquipped = false;
+            Party.instance.CalculateCharacterStats();
+            Core.instance.UICharacterSheetCollection.GetComponentInChildren<GUI_CharacterSheet_ShowHide>().UpdateCharacterSheet(Core.instance.characterSheetCharacterIndex);
         }
         else
         {

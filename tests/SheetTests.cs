@@ -65,7 +65,8 @@ public class SheetTests
         PickUp("Itm_Ration_ration1", 1);
         Play.Member(1).nourishment = 30f;
         Sheet(1);
-        Play.Do("press UICharacterSheetInventorySlot0", "wait 0.1");
+        // The use button follows the item chosen last, food first.
+        Play.Do("press UICharacterSheetInventorySlot1", "wait 0.1", "press UICharacterSheetInventorySlot0", "wait 0.1");
         Assert.Equal("[77FF00]Épée longue", Play.Text("UICharacterSheetItemCaption"));
         Assert.Equal("Une lame droite et bien équilibrée.\nDommages: 1 à 8", Play.Text("UICharacterSheetItemDescription"));
         Assert.Equal("[77FF00]Poids: [FFFFFF]4", Play.Text("UICharacterSheetItemWeight"));
@@ -221,6 +222,15 @@ public class SheetTests
         Assert.Equal("Amulette de vigueur", Play.Member(3).Inventory[0].caption);
         Assert.False(Play.Member(3).Inventory[0].collider.enabled);
         Assert.Equal(0.5f, Play.Member(3).load);
+        // With the sheet open over the panel, the sheet's chosen item goes to that member
+        // unequipped, and the sheet follows.
+        PickUp("Itm_Shield_shield1", 0);
+        Sheet(0);
+        Play.Do("select UICharacterSheetEquipShieldList Bouclier rond", "press GUI_CharacterSheet_Hide", "wait 0.3", "touch Itm_Ration_ration1");
+        Sheet(0);
+        Play.Do("press UICharacterSheetInventorySlot0", "wait 0.1", "press GUI_ItemPickup_CharacterSelect1");
+        Assert.False(Play.Member(1).Inventory[0].isEquipped);
+        Assert.Equal("[77FF00]AC: [FFFFFF]12", Play.Text("UICharacterSheetACLabel"));
     }
 
     [Fact]
