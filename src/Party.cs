@@ -1041,8 +1041,9 @@ public class Party : MonoBehaviour
             float hpPercent = Mathf.FloorToInt(character.hpRemain * 100 / character.hpTotal);
             float hpFraction = hpPercent / 100f;
             float mpFraction = 0f;
-            // Only Mage and Shaman bars show mana. All other professions get an empty MP bar.
-            if (character.profession == "Mage" || character.profession == "Shaman")
+            // Only Mage and Shaman bars show mana. All other professions, and a caster with no
+            // mana total, get an empty MP bar.
+            if ((character.profession == "Mage" || character.profession == "Shaman") && character.mpTotal > 0)
             {
                 float mpPercent = Mathf.FloorToInt(character.mpRemain * 100 / character.mpTotal);
                 mpFraction = mpPercent / 100f;

@@ -146,6 +146,13 @@ public class DungeonTests
         Assert.Equal(98f, Party.instance.Characters[0].nourishment);
         Party.instance.AdjustCharacterHPs(1, -4, false);
         Assert.Equal(0.5f, Engine.Objects.First("UICharacter1SummaryHP").GetComponent<UISlider>().sliderValue);
+        // A level 16 Mage with intellect 10 has no mana at all: a blow leaves her an empty bar.
+        Character mage = Party.instance.Characters[2];
+        mage.level = 16;
+        mage.intellect = 10;
+        Party.instance.CalculateCharacterMPTotal(2);
+        Party.instance.AdjustCharacterHPs(2, -1, false);
+        Assert.Equal(0f, Engine.Objects.First("UICharacter2SummaryMP").GetComponent<UISlider>().sliderValue);
         Assert.Equal("bar_empty_vertical", Engine.Objects.First("UICharacter0SummaryMP").transform.FindChild("Background").GetComponent<UISprite>().spriteName);
         Assert.Equal("bar_full_vertical", Engine.Objects.First("UICharacter2SummaryMP").transform.FindChild("Background").GetComponent<UISprite>().spriteName);
         Character shaman = Party.instance.Characters[3];
