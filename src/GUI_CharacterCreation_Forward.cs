@@ -47,9 +47,9 @@ public class GUI_CharacterCreation_Forward : MonoBehaviour
             }
 
             // A pool of exactly 25 means no points were spent, so the class's preset stats replace
-            // the current ones. A pool partly spent keeps the player's values. An unrecognised
-            // profession keeps the existing stats either way. Effective stats are then copied from
-            // base and the pool is zeroed, so this runs only once per member.
+            // the current ones. A pool partly or wholly spent keeps the player's values. An
+            // unrecognised profession keeps the existing stats either way. Effective stats are then
+            // copied from base and the pool is zeroed.
             if (character.poolPointsRemaining > 0)
             {
                 if (character.poolPointsRemaining == 25)
@@ -86,13 +86,13 @@ public class GUI_CharacterCreation_Forward : MonoBehaviour
                         character.vitality = 18;
                     }
                 }
-
-                character.effectiveBrawn = character.brawn;
-                character.effectiveAgility = character.agility;
-                character.effectiveIntellect = character.intellect;
-                character.effectiveVitality = character.vitality;
-                character.poolPointsRemaining = 0;
             }
+
+            character.effectiveBrawn = character.brawn;
+            character.effectiveAgility = character.agility;
+            character.effectiveIntellect = character.intellect;
+            character.effectiveVitality = character.vitality;
+            character.poolPointsRemaining = 0;
         }
 
         // MP is computed after stats are final, because it runs after brawn, agility, intellect
