@@ -78,9 +78,9 @@ public class GUI_Action_Cast : MonoBehaviour
                 // neither block the ray nor get targeted.
                 if (!rayCastHits[h].collider.isTrigger && !rayCastHits[h].collider.name.Contains("Shaft"))
                 {
-                    // The distance is measured from the collider's transform position, not from
-                    // the hit point. Ordering therefore follows object centres along the ray.
-                    monsterMeasurements.Add(new Measurement() { hitInfo = rayCastHits[h], distanceFromSubject = (Vector3.Distance(rayCastHits[h].collider.gameObject.transform.position, Player.instance.MyTransform.position)) });
+                    // The distance is that of the hit point along the ray, so a wall in front of a
+                    // monster comes first whatever the objects' centres.
+                    monsterMeasurements.Add(new Measurement() { hitInfo = rayCastHits[h], distanceFromSubject = rayCastHits[h].distance });
                 }
             }
             // The sort runs ascending by distance, so index 0 is the closest object.
@@ -390,11 +390,9 @@ public class GUI_Action_Cast : MonoBehaviour
                             targetedMonster.gameObject.transform.LookAt(GameObject.Find("SPF1").transform.position);
 
                             targetedMonster.SetFacing();
-                        }
 
-                        // This message is shown after the resistance message as well, so a
-                        // resisted Dismiss reports both a resist and a teleport.
-                        Feedback.instance.ShowFeedback(string.Format("[77FF00]{0}[FFFFFF] lance [FFCC00]{1}[FFFFFF] et téléporte [FFCC00]{2}[FFFFFF].", characterCaption, magicCaption, targetedMonster.caption));
+                            Feedback.instance.ShowFeedback(string.Format("[77FF00]{0}[FFFFFF] lance [FFCC00]{1}[FFFFFF] et téléporte [FFCC00]{2}[FFFFFF].", characterCaption, magicCaption, targetedMonster.caption));
+                        }
                     }
                 }
                 else

@@ -15,7 +15,7 @@ public class GUI_CharacterSheet_EquipItemShield: MonoBehaviour {
 				// The weapon slot is emptied so that the shield can be held.
 				Party.instance.Characters[Core.instance.characterSheetCharacterIndex].equipWeapon = "Non";
 			}
-			if (selectedItemName != "None") {
+			if (selectedItemName != "Non") {
 				Party.instance.MarkFirstEquipped(Core.instance.characterSheetCharacterIndex, selectedItemName);
 			}
 			Party.instance.Characters[Core.instance.characterSheetCharacterIndex].equipShield = selectedItemName;

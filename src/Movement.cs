@@ -389,6 +389,12 @@ public class Movement : MonoBehaviour
 
                         yield return null;
                     }
+
+                    // Reduce endurance
+                    Party.instance.enduranceRemain--;
+                    // Exhaustion plays only on the exact drop to zero, not on every later attempt.
+                    if (Party.instance.enduranceRemain == 0)
+                        Player.instance.asSfx.PlayOneShot(Player.instance.soundPlayerExhausted);
                 }
                 else
                 {
@@ -396,14 +402,11 @@ public class Movement : MonoBehaviour
                     cancelRun = true;
                 }
 
-                // Reduce endurance
-                Party.instance.enduranceRemain--;
-                // Exhaustion plays only on the exact drop to zero, not on every later attempt.
-                if (Party.instance.enduranceRemain == 0)
-                    Player.instance.asSfx.PlayOneShot(Player.instance.soundPlayerExhausted);
-
                 // Make sure we're done moving.
                 isMoving = false;
+
+                // Enable automap for new squares.
+                ProcessAutomap();
 
                 // Cancel run if needed
                 if (Core.instance.cancelRun)
@@ -411,9 +414,6 @@ public class Movement : MonoBehaviour
                     Core.instance.cancelRun = false;
                     break;
                 }
-
-                // Enable automap for new squares.
-                ProcessAutomap();
             }
         }
 
@@ -452,9 +452,9 @@ public class Movement : MonoBehaviour
     public void SetFacing()
     {
         Vector3 facingAngles = Player.instance.MyTransform.eulerAngles;
-        // Euler y is rounded to the nearest whole degree; only exact 0, 90, 180 and 270 update
-        // facing, any other angle leaves it unchanged.
-        int yAngle = Mathf.RoundToInt(facingAngles.y); // From 0 to 355 in 90 degree increases
+        // Euler y is rounded to the nearest whole degree, 360 counting as 0; only exact 0, 90, 180
+        // and 270 update facing, any other angle leaves it unchanged.
+        int yAngle = Mathf.RoundToInt(facingAngles.y) % 360; // From 0 to 355 in 90 degree increases
         switch (yAngle)
         {
             case 0:

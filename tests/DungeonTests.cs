@@ -106,8 +106,8 @@ public class DungeonTests
         int endurance = Party.instance.enduranceRemain;
         Play.Do("press GUI_Movement_Run", "wait 3");
         Assert.Equal(new Vector3(0f, 0f, 30f), Position());
-        // One square run, then the blocked try costs a point too.
-        Assert.Equal(endurance - 2, Party.instance.enduranceRemain);
+        // One square run costs one point; the blocked try costs none.
+        Assert.Equal(endurance - 1, Party.instance.enduranceRemain);
     }
 
     [Fact]
