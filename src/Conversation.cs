@@ -135,9 +135,9 @@ public class Conversation : MonoBehaviour
 					string[] parameters = line.Split(new string[] { "|" }, System.StringSplitOptions.None);
 					ConversationLine conversationLine = new ConversationLine()
 					{
-						index = int.Parse(parameters[0].ToString()),
-						preference = parameters[1].ToString(),
-						dialog = parameters[2].ToString(),
+						index = int.Parse(parameters[0]),
+						preference = parameters[1],
+						dialog = parameters[2],
 						speaker = -1
 					};
 					

@@ -97,7 +97,6 @@ public class GUI_Action_Cast : MonoBehaviour
 
             if (hit.collider.tag == "Monster")
             {
-                hit = monsterMeasurements[0].hitInfo;
                 targetedMonster = hit.collider.gameObject.GetComponent<Monster>();
             }
         }
@@ -164,18 +163,17 @@ public class GUI_Action_Cast : MonoBehaviour
 
                 Party.instance.AdjustCharacterMPs(Core.instance.magicSelectionWindowCharacterIndex, -2);
 
-                int removeAcAmount;
+                int addAcAmount;
                 // Armor gives half the level, rounded down, capped at 4. Level 5 gives 2, and
                 // level 9 or higher gives 4.
                 if (Mathf.FloorToInt((float)characterLevel / 2) > 4)
                 {
-                    removeAcAmount = 4;
+                    addAcAmount = 4;
                 }
                 else
                 {
-                    removeAcAmount = Mathf.FloorToInt((float)characterLevel / 2);
+                    addAcAmount = Mathf.FloorToInt((float)characterLevel / 2);
                 }
-                int addAcAmount = removeAcAmount;
 
                 int spellDuration;
                 // Duration is twice the level, capped at 10. Level 3 gives 6 turns, and level 5 or
@@ -447,13 +445,12 @@ public class GUI_Action_Cast : MonoBehaviour
                             }
                             else
                             {
-                                int removeAcAmount2;
+                                int acAmount;
                                 // Expose lowers AC by half the level, capped at 4, for a number of
                                 // turns equal to the level, capped at 5. Level 6 gives -3 AC for 5
                                 // turns.
-                                if (Mathf.FloorToInt((float)characterLevel / 2) > 4) { removeAcAmount2 = 4; } else { removeAcAmount2 = Mathf.FloorToInt((float)characterLevel / 2); }
+                                if (Mathf.FloorToInt((float)characterLevel / 2) > 4) { acAmount = 4; } else { acAmount = Mathf.FloorToInt((float)characterLevel / 2); }
 
-                                int acAmount = removeAcAmount2;
                                 int duration;
                                 if (characterLevel > 5) { duration = 5; } else { duration = characterLevel; }
 

@@ -83,10 +83,9 @@ public class GUI_CharacterSheet_InventoryDrop : MonoBehaviour
         {
             Party.instance.Characters[Core.instance.characterSheetCharacterIndex].Inventory[Core.instance.characterSheetSlotIndex].gameObject.transform.position = Player.instance.dropPoint9.transform.position;
         }
-        Core core = Core.instance;
         // The index advances 1..9 and wraps from 10 back to 1, so repeated drops spread out
         // instead of stacking. Example: after dropping at point 9 the next drop uses point 1.
-        core.dropPointIndex = core.dropPointIndex + 1;
+        Core.instance.dropPointIndex += 1;
         if (Core.instance.dropPointIndex == 10)
         {
             Core.instance.dropPointIndex = 1;

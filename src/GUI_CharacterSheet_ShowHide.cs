@@ -118,8 +118,7 @@ public class GUI_CharacterSheet_ShowHide : MonoBehaviour
 
 		// Experience needed to reach level L is 350 * (L - 1) * L, so levels 1, 2 and 3 start at
 		// 0, 700 and 2100 XP.
-		int numerator = Party.instance.Characters[Core.instance.characterSheetCharacterIndex].level == 1 ? 0 : (350 * (Party.instance.Characters[Core.instance.characterSheetCharacterIndex].level - 1)) * Party.instance.Characters[Core.instance.characterSheetCharacterIndex].level;
-		int xpPrior = numerator;
+		int xpPrior = Party.instance.Characters[Core.instance.characterSheetCharacterIndex].level == 1 ? 0 : (350 * (Party.instance.Characters[Core.instance.characterSheetCharacterIndex].level - 1)) * Party.instance.Characters[Core.instance.characterSheetCharacterIndex].level;
 		// Threshold for the next level, 350 * L * (L + 1); at level 2 that is 2100.
 		int xpNext = 350 * Party.instance.Characters[Core.instance.characterSheetCharacterIndex].level * (Party.instance.Characters[Core.instance.characterSheetCharacterIndex].level + 1);
 		int xpForLevel = xpNext - xpPrior;

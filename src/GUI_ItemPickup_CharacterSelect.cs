@@ -21,13 +21,11 @@ public class GUI_ItemPickup_CharacterSelect : MonoBehaviour
         // world.
         if (Core.instance.UICharacterSheetCollection.activeInHierarchy)
         {
-            Item newItem = new Item();
-            // The new Item is replaced at once; the list receives the existing reference.
-            newItem = Party.instance.Characters[Core.instance.characterSheetCharacterIndex].Inventory[Core.instance.characterSheetSlotIndex];
-            Party.instance.Characters[characterIndex].Inventory.Add(newItem);
+            Item movedItem = Party.instance.Characters[Core.instance.characterSheetCharacterIndex].Inventory[Core.instance.characterSheetSlotIndex];
+            Party.instance.Characters[characterIndex].Inventory.Add(movedItem);
             Party.instance.Characters[Core.instance.characterSheetCharacterIndex].Inventory.RemoveAt(Core.instance.characterSheetSlotIndex);
             // The receiver carries it unequipped, and both members' stats and the sheet follow.
-            newItem.isEquipped = false;
+            movedItem.isEquipped = false;
             Party.instance.CalculateCharacterStats();
             Core.instance.UICharacterSheetCollection.GetComponentInChildren<GUI_CharacterSheet_ShowHide>().UpdateCharacterSheet(Core.instance.characterSheetCharacterIndex);
         }

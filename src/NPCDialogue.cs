@@ -142,9 +142,9 @@ public class NPCDialogue : MonoBehaviour
                 foreach (string entry in conversationEntries) {
                     string[] parsingString = entry.Split(new string[] { "|" }, System.StringSplitOptions.None);
                     ConversationLine line = new ConversationLine {
-                        index = int.Parse(parsingString[0].ToString()),
-                        preference = parsingString[1].ToString(),
-                        dialog = parsingString[2].ToString(),
+                        index = int.Parse(parsingString[0]),
+                        preference = parsingString[1],
+                        dialog = parsingString[2],
                         speaker = -1
                     };
 
