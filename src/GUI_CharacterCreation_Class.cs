@@ -257,42 +257,42 @@ public class GUI_CharacterCreation_Class : MonoBehaviour
         // Vitality modifier added to the class base HP. Vitality outside 7 to 18 leaves it at 0,
         // as 10 and 11 do. Example: vitality 14 gives +2, so a Guerrier gets 10 + 2 = 12 HP and a
         // Mage 6 + 2 = 8.
-        var num = 0;
+        var vitalityModifier = 0;
         switch (Party.instance.Characters[this.characterIndex].vitality)
         {
             case 7:
-                num = -2;
+                vitalityModifier = -2;
                 break;
             case 8:
-                num = -1;
+                vitalityModifier = -1;
                 break;
             case 9:
-                num = -1;
+                vitalityModifier = -1;
                 break;
             case 10:
                 break;
             case 11:
                 break;
             case 12:
-                num = 1;
+                vitalityModifier = 1;
                 break;
             case 13:
-                num = 1;
+                vitalityModifier = 1;
                 break;
             case 14:
-                num = 2;
+                vitalityModifier = 2;
                 break;
             case 15:
-                num = 2;
+                vitalityModifier = 2;
                 break;
             case 16:
-                num = 3;
+                vitalityModifier = 3;
                 break;
             case 17:
-                num = 3;
+                vitalityModifier = 3;
                 break;
             case 18:
-                num = 4;
+                vitalityModifier = 4;
                 break;
         }
 
@@ -301,7 +301,7 @@ public class GUI_CharacterCreation_Class : MonoBehaviour
         switch (selectedItemName)
         {
             case "Guerrier":
-                Party.instance.Characters[this.characterIndex].hpTotal = 10 + num;
+                Party.instance.Characters[this.characterIndex].hpTotal = 10 + vitalityModifier;
                 // The truth test uses Unity's overloaded bool on the description label, which is
                 // false for a missing or destroyed object. It guards only the description label;
                 // the HP label in the same block is used without its own check.
@@ -349,7 +349,7 @@ public class GUI_CharacterCreation_Class : MonoBehaviour
 
                 break;
             case "Voleur":
-                Party.instance.Characters[this.characterIndex].hpTotal = 8 + num;
+                Party.instance.Characters[this.characterIndex].hpTotal = 8 + vitalityModifier;
                 if (this.characterIndex == 0 && this.UICharacterCreation0ClassDescription)
                 {
                     this.UICharacterCreation0ClassDescription.text =
@@ -392,7 +392,7 @@ public class GUI_CharacterCreation_Class : MonoBehaviour
 
                 break;
             case "Mage":
-                Party.instance.Characters[this.characterIndex].hpTotal = 6 + num;
+                Party.instance.Characters[this.characterIndex].hpTotal = 6 + vitalityModifier;
                 if (this.characterIndex == 0 && this.UICharacterCreation0ClassDescription)
                 {
                     this.UICharacterCreation0ClassDescription.text =
@@ -435,7 +435,7 @@ public class GUI_CharacterCreation_Class : MonoBehaviour
 
                 break;
             case "Shaman":
-                Party.instance.Characters[this.characterIndex].hpTotal = 8 + num;
+                Party.instance.Characters[this.characterIndex].hpTotal = 8 + vitalityModifier;
                 if (this.characterIndex == 0 && this.UICharacterCreation0ClassDescription)
                 {
                     this.UICharacterCreation0ClassDescription.text =

@@ -107,11 +107,11 @@ public class GUI_CharacterCreation_Forward : MonoBehaviour
         // already exist are deleted.
         if (Core.instance.gameSlot == 1)
         {
-            foreach (var text in Core.instance.Slot1Keys)
+            foreach (var key in Core.instance.Slot1Keys)
             {
-                if (PlayerPrefs.HasKey(text))
+                if (PlayerPrefs.HasKey(key))
                 {
-                    PlayerPrefs.DeleteKey(text);
+                    PlayerPrefs.DeleteKey(key);
                 }
             }
             Core.instance.Slot1Keys.Clear();
@@ -119,11 +119,11 @@ public class GUI_CharacterCreation_Forward : MonoBehaviour
 
         if (Core.instance.gameSlot == 2)
         {
-            foreach (var text2 in Core.instance.Slot2Keys)
+            foreach (var key in Core.instance.Slot2Keys)
             {
-                if (PlayerPrefs.HasKey(text2))
+                if (PlayerPrefs.HasKey(key))
                 {
-                    PlayerPrefs.DeleteKey(text2);
+                    PlayerPrefs.DeleteKey(key);
                 }
             }
             Core.instance.Slot2Keys.Clear();
@@ -131,11 +131,11 @@ public class GUI_CharacterCreation_Forward : MonoBehaviour
 
         if (Core.instance.gameSlot == 3)
         {
-            foreach (var text3 in Core.instance.Slot3Keys)
+            foreach (var key in Core.instance.Slot3Keys)
             {
-                if (PlayerPrefs.HasKey(text3))
+                if (PlayerPrefs.HasKey(key))
                 {
-                    PlayerPrefs.DeleteKey(text3);
+                    PlayerPrefs.DeleteKey(key);
                 }
             }
             Core.instance.Slot3Keys.Clear();

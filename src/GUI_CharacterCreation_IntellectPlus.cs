@@ -39,41 +39,41 @@ public class GUI_CharacterCreation_IntellectPlus : MonoBehaviour {
         UICharacterCreationStatus.text = Core.instance.inGameText_intellectDefinition;
  
         // calcul perte de point
-        int intellectPointPoolGain = 0;
+        int intellectPointPoolCost = 0;
         // The cost is keyed by the value intellect will reach. Steps get dearer near both ends:
         // reaching 8 costs 2, reaching 9 to 13 costs 1 each, reaching 14 or 15 costs 2, reaching
         // 16 or 17 costs 3, and reaching 18 costs 4. Going from 7 to 18 costs 20 in all.
         switch(Party.instance.Characters[characterIndex].intellect+1) {
             // Any target outside 8..18 costs 0. The cap check below blocks going past 18.
-            case 8: intellectPointPoolGain = 2;
+            case 8: intellectPointPoolCost = 2;
                 break;
-            case 9: intellectPointPoolGain = 1;
+            case 9: intellectPointPoolCost = 1;
                 break;
-            case 10: intellectPointPoolGain = 1;
+            case 10: intellectPointPoolCost = 1;
                 break;
-            case 11: intellectPointPoolGain = 1;
+            case 11: intellectPointPoolCost = 1;
                 break;
-            case 12: intellectPointPoolGain = 1;
+            case 12: intellectPointPoolCost = 1;
                 break;
-            case 13: intellectPointPoolGain = 1;
+            case 13: intellectPointPoolCost = 1;
                 break;
-            case 14: intellectPointPoolGain = 2;
+            case 14: intellectPointPoolCost = 2;
                 break;
-            case 15: intellectPointPoolGain = 2;
+            case 15: intellectPointPoolCost = 2;
                 break;
-            case 16: intellectPointPoolGain = 3;
+            case 16: intellectPointPoolCost = 3;
                 break;
-            case 17: intellectPointPoolGain = 3;
+            case 17: intellectPointPoolCost = 3;
                 break;
-            case 18: intellectPointPoolGain = 4;
+            case 18: intellectPointPoolCost = 4;
                 break;
         }
         // Both conditions must hold: the pool must cover the cost, and intellect must be under 18.
         // If the pool holds exactly the cost, the step is allowed and the pool drops to 0. The
         // pool can never go negative through this button.
-        if (intellectPointPoolGain <= Party.instance.Characters[characterIndex].poolPointsRemaining && Party.instance.Characters[characterIndex].intellect < 18) {
+        if (intellectPointPoolCost <= Party.instance.Characters[characterIndex].poolPointsRemaining && Party.instance.Characters[characterIndex].intellect < 18) {
             Party.instance.Characters[characterIndex].intellect += 1;
-            Party.instance.Characters[characterIndex].poolPointsRemaining -= intellectPointPoolGain;
+            Party.instance.Characters[characterIndex].poolPointsRemaining -= intellectPointPoolCost;
             // MP follows the new intellect, so it is recomputed after the increment and before the
             // labels are refreshed.
             Party.instance.CalculateCharacterMPTotal(characterIndex, true);

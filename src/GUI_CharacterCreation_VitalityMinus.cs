@@ -47,7 +47,7 @@ public class GUI_CharacterCreation_VitalityMinus : MonoBehaviour {
         int vitalityPointPoolGain = 0;
         // This is not a change to add to the current HP. It is the modifier for the new vitality,
         // added to the profession base below.
-        int vitalityHPPointGain = 0;
+        int vitalityModifier = 0;
         
 		// Both values are keyed by the value vitality will drop to. The refund mirrors the cost of
 		// reaching that value from below. The HP modifier runs from -2 at 7 to +3 at 16 and 17.
@@ -56,37 +56,37 @@ public class GUI_CharacterCreation_VitalityMinus : MonoBehaviour {
             // Values outside 7..17 leave both at 0. The floor check below stops any decrease from
             // 7.
             case 7: vitalityPointPoolGain = 2;
-                    vitalityHPPointGain = -2;
+                    vitalityModifier = -2;
                 break;
             case 8: vitalityPointPoolGain = 1;
-                    vitalityHPPointGain = -1;
+                    vitalityModifier = -1;
                 break;
             case 9: vitalityPointPoolGain = 1;
-                    vitalityHPPointGain = -1;
+                    vitalityModifier = -1;
                 break;
             case 10: vitalityPointPoolGain = 1;
-                    vitalityHPPointGain = 0;
+                    vitalityModifier = 0;
                 break;
             case 11: vitalityPointPoolGain = 1;
-                    vitalityHPPointGain = 0;
+                    vitalityModifier = 0;
                 break;
             case 12: vitalityPointPoolGain = 1;
-                    vitalityHPPointGain = 1;
+                    vitalityModifier = 1;
                 break;
             case 13: vitalityPointPoolGain = 2;
-                    vitalityHPPointGain = 1;
+                    vitalityModifier = 1;
                 break;
             case 14: vitalityPointPoolGain = 2;
-                    vitalityHPPointGain = 2;
+                    vitalityModifier = 2;
                 break;
             case 15: vitalityPointPoolGain = 3;
-                    vitalityHPPointGain = 2;
+                    vitalityModifier = 2;
                 break;
             case 16: vitalityPointPoolGain = 3;
-                    vitalityHPPointGain = 3;
+                    vitalityModifier = 3;
                 break;
             case 17: vitalityPointPoolGain = 4;
-                    vitalityHPPointGain = 3;
+                    vitalityModifier = 3;
                 break;
         }
         // The floor is 7, the same as for intellect.
@@ -98,16 +98,16 @@ public class GUI_CharacterCreation_VitalityMinus : MonoBehaviour {
             // match exactly. With any other profession, hpTotal is left as it was.
             switch(Party.instance.Characters[characterIndex].profession) {
                 case "Guerrier":
-                    Party.instance.Characters[characterIndex].hpTotal = 10+vitalityHPPointGain;
+                    Party.instance.Characters[characterIndex].hpTotal = 10+vitalityModifier;
                     break;
                 case "Voleur":
-                    Party.instance.Characters[characterIndex].hpTotal = 8+vitalityHPPointGain;
+                    Party.instance.Characters[characterIndex].hpTotal = 8+vitalityModifier;
                     break;
                 case "Mage":
-                    Party.instance.Characters[characterIndex].hpTotal = 6+vitalityHPPointGain;
+                    Party.instance.Characters[characterIndex].hpTotal = 6+vitalityModifier;
                     break;
                 case "Shaman":
-                    Party.instance.Characters[characterIndex].hpTotal = 8+vitalityHPPointGain;
+                    Party.instance.Characters[characterIndex].hpTotal = 8+vitalityModifier;
                     break;
             }
             // Current HP is refilled to the new total, so no leftover from the old total remains.
