@@ -119,7 +119,7 @@ public class Conversation : MonoBehaviour
 
 	private void AssignSpeakers()
 	{
-		int index = 0;
+		int indexSum = 0;
 		
 		if (conversationText.Length > 0)
 		{
@@ -146,13 +146,13 @@ public class Conversation : MonoBehaviour
 					// Sums the per-line index values. When that sum equals the line count (every
 					// line has index 1, e.g. three lines of "1|..." give 3 == 3), the
 					// single-speaker branch below is taken.
-					index += conversationLine.index;
+					indexSum += conversationLine.index;
 				}
 			}
 		}
 
 		// Only one speaker needed
-		if (index == ConversationLines.Count)
+		if (indexSum == ConversationLines.Count)
 		{
 			foreach (ConversationLine line in ConversationLines)
 			{

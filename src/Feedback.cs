@@ -44,8 +44,8 @@ public class Feedback : MonoBehaviour
         GameObject label = GameObject.Find("UIFeedbackLabel");
         if (label != null)
         {
-            int first = Mathf.Min(Messages.Count, linesShown);
-            label.GetComponent<UILabel>().text = string.Join("\n", Messages.GetRange(Messages.Count - first, first).ToArray());
+            int shownCount = Mathf.Min(Messages.Count, linesShown);
+            label.GetComponent<UILabel>().text = string.Join("\n", Messages.GetRange(Messages.Count - shownCount, shownCount).ToArray());
         }
     }
 }

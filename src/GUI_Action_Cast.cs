@@ -180,7 +180,7 @@ public class GUI_Action_Cast : MonoBehaviour
                 // higher gives 10.
                 if (characterLevel * 2 > 10) { spellDuration = 10; } else { spellDuration = characterLevel * 2; }
 
-                bool statusEffectAlreadyExist = false;
+                bool armorAlreadyActive = false;
                 // Only the caster's own effects are checked for an active copy, yet the buff is
                 // then added to all four characters. If another member still carries the effect,
                 // they end up with a second copy.
@@ -188,12 +188,12 @@ public class GUI_Action_Cast : MonoBehaviour
                 {
                     if ((!s.expired) && (s.origin == magicCaption))
                     {
-                        statusEffectAlreadyExist = true;
+                        armorAlreadyActive = true;
                         break;
                     }
                 }
 
-                if (!statusEffectAlreadyExist)
+                if (!armorAlreadyActive)
                 {
                     // All four party slots are written directly, so the party must always hold at
                     // least four characters.
@@ -222,17 +222,17 @@ public class GUI_Action_Cast : MonoBehaviour
                 {
                     if (!targetedMonster.isDead)
                     {
-                        bool statusEffectAlreadyExist0 = false;
+                        bool stunAlreadyActive = false;
                         foreach (StatusEffect s in targetedMonster.StatusEffects)
                         {
                             if ((!s.expired) && (s.origin == magicCaption))
                             {
-                                statusEffectAlreadyExist0 = true;
+                                stunAlreadyActive = true;
                                 break;
                             }
                         }
 
-                        if (!statusEffectAlreadyExist0)
+                        if (!stunAlreadyActive)
                         {
                             if (monsterIsMagicResistant)
                             {
@@ -270,17 +270,17 @@ public class GUI_Action_Cast : MonoBehaviour
 
                 Party.instance.AdjustCharacterMPs(Core.instance.magicSelectionWindowCharacterIndex, -4);
 
-                bool statusEffectAlreadyExist1 = false;
+                bool empowerAlreadyActive = false;
                 foreach (StatusEffect s in Party.instance.Characters[Core.instance.magicSelectionWindowCharacterIndex].StatusEffects)
                 {
                     if ((!s.expired) && (s.origin == magicCaption))
                     {
-                        statusEffectAlreadyExist1 = true;
+                        empowerAlreadyActive = true;
                         break;
                     }
                 }
 
-                if (!statusEffectAlreadyExist1)
+                if (!empowerAlreadyActive)
                 {
                     // Empower adds level/4 to hit, so levels 1 to 3 give +0. Its duration is half
                     // the level, capped at 4; level 8 gives +2 for 4 turns.
@@ -330,17 +330,17 @@ public class GUI_Action_Cast : MonoBehaviour
 
                 Party.instance.AdjustCharacterMPs(Core.instance.magicSelectionWindowCharacterIndex, -6);
 
-                bool statusEffectAlreadyExist2 = false;
+                bool immunityAlreadyActive = false;
                 foreach (StatusEffect s in Party.instance.Characters[Core.instance.magicSelectionWindowCharacterIndex].StatusEffects)
                 {
                     if ((!s.expired) && (s.origin == magicCaption))
                     {
-                        statusEffectAlreadyExist2 = true;
+                        immunityAlreadyActive = true;
                         break;
                     }
                 }
 
-                if (!statusEffectAlreadyExist2)
+                if (!immunityAlreadyActive)
                 {
                     int durationFixed;
                     // Immunity lasts half the level, capped at 5, and applies to the caster alone
@@ -427,17 +427,17 @@ public class GUI_Action_Cast : MonoBehaviour
                 {
                     if (!targetedMonster.isDead)
                     {
-                        bool statusEffectAlreadyExist3 = false;
+                        bool exposeAlreadyActive = false;
                         foreach (StatusEffect s in targetedMonster.StatusEffects)
                         {
                             if ((!s.expired) && (s.origin == magicCaption))
                             {
-                                statusEffectAlreadyExist3 = true;
+                                exposeAlreadyActive = true;
                                 break;
                             }
                         }
 
-                        if (!statusEffectAlreadyExist3)
+                        if (!exposeAlreadyActive)
                         {
                             if (monsterIsMagicResistant)
                             {
@@ -482,17 +482,17 @@ public class GUI_Action_Cast : MonoBehaviour
                 {
                     if (!targetedMonster.isDead)
                     {
-                        bool statusEffectAlreadyExist4 = false;
+                        bool poisonAlreadyActive = false;
                         foreach (StatusEffect s in targetedMonster.StatusEffects)
                         {
                             if ((!s.expired) && (s.origin == magicCaption))
                             {
-                                statusEffectAlreadyExist4 = true;
+                                poisonAlreadyActive = true;
                                 break;
                             }
                         }
 
-                        if (!statusEffectAlreadyExist4)
+                        if (!poisonAlreadyActive)
                         {
                             if (monsterIsMagicResistant)
                             {
@@ -531,12 +531,12 @@ public class GUI_Action_Cast : MonoBehaviour
 
                 // Restore works like Heal but rolls 1d8 instead of 1d4, again with one roll shared
                 // by the whole party.
-                int healAmount0 = Core.instance.DiceRoll("1d8+lvl", characterLevel);
+                int restoreAmount = Core.instance.DiceRoll("1d8+lvl", characterLevel);
 
-                Party.instance.AdjustCharacterHPs(0, healAmount0, false, false);
-                Party.instance.AdjustCharacterHPs(1, healAmount0, false, false);
-                Party.instance.AdjustCharacterHPs(2, healAmount0, false, false);
-                Party.instance.AdjustCharacterHPs(3, healAmount0, false, false);
+                Party.instance.AdjustCharacterHPs(0, restoreAmount, false, false);
+                Party.instance.AdjustCharacterHPs(1, restoreAmount, false, false);
+                Party.instance.AdjustCharacterHPs(2, restoreAmount, false, false);
+                Party.instance.AdjustCharacterHPs(3, restoreAmount, false, false);
 
                 Player.instance.InvokeEffect(magicCaption, true);
 
@@ -547,17 +547,17 @@ public class GUI_Action_Cast : MonoBehaviour
 
                 Party.instance.AdjustCharacterMPs(Core.instance.magicSelectionWindowCharacterIndex, -5);
 
-                bool statusEffectAlreadyExist5 = false;
+                bool regenerateAlreadyActive = false;
                 foreach (StatusEffect s in Party.instance.Characters[Core.instance.magicSelectionWindowCharacterIndex].StatusEffects)
                 {
                     if ((!s.expired) && (s.origin == magicCaption))
                     {
-                        statusEffectAlreadyExist5 = true;
+                        regenerateAlreadyActive = true;
                         break;
                     }
                 }
 
-                if (!statusEffectAlreadyExist5)
+                if (!regenerateAlreadyActive)
                 {
                     string regenDice = "1d4+lvl";
                     int regenDuration;

@@ -19,39 +19,39 @@ public class GUI_CharacterSheet_EquipItemWeapon : MonoBehaviour
             // Stays false when no inventory item has this caption, as with "Non", so the shield
             // popup is left enabled.
             bool isThisItemTwoHanded = false;
-            foreach (Item current in Party.instance.Characters[Core.instance.characterSheetCharacterIndex].Inventory)
+            foreach (Item item in Party.instance.Characters[Core.instance.characterSheetCharacterIndex].Inventory)
             {
-                if (current.caption == selectedItemName)
+                if (item.caption == selectedItemName)
                 {
-                    isThisItemTwoHanded = current.isTwoHanded;
+                    isThisItemTwoHanded = item.isTwoHanded;
                     break;
                 }
             }
-            UIPopupList component = Core.instance.UICharacterSheetEquipShieldList.GetComponent<UIPopupList>();
+            UIPopupList shieldList = Core.instance.UICharacterSheetEquipShieldList.GetComponent<UIPopupList>();
             // Enabled before any two-handed check so a shield lock from an earlier two-handed pick
             // is lifted when a one-handed weapon is chosen.
-            component.enabled = true;
+            shieldList.enabled = true;
             if (isThisItemTwoHanded)
             {
-                foreach (Item current2 in Party.instance.Characters[Core.instance.characterSheetCharacterIndex].Inventory)
+                foreach (Item item in Party.instance.Characters[Core.instance.characterSheetCharacterIndex].Inventory)
                 {
-                    if (current2.itemType == Core.ItemType.Shield)
+                    if (item.itemType == Core.ItemType.Shield)
                     {
-                        current2.isEquipped = false;
+                        item.isEquipped = false;
                     }
                 }
                 // The selection is set while the popup is still enabled, and only then is it
                 // disabled.
-                component.selection = "Non";
-                component.enabled = false;
+                shieldList.selection = "Non";
+                shieldList.enabled = false;
             }
             // Every weapon is unequipped first, so at most the newly marked weapon ends up
             // equipped.
-            foreach (Item current3 in Party.instance.Characters[Core.instance.characterSheetCharacterIndex].Inventory)
+            foreach (Item item in Party.instance.Characters[Core.instance.characterSheetCharacterIndex].Inventory)
             {
-                if (current3.itemType == Core.ItemType.Weapon)
+                if (item.itemType == Core.ItemType.Weapon)
                 {
-                    current3.isEquipped = false;
+                    item.isEquipped = false;
                 }
             }
             // "Non" means no weapon, so nothing is marked as equipped.

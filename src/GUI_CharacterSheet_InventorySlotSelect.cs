@@ -80,26 +80,26 @@ public class GUI_CharacterSheet_InventorySlotSelect : MonoBehaviour
                 }
             }
             UICharacterSheetItemWeight.text = string.Format("[77FF00]Poids: [FFFFFF]{0}", Party.instance.Characters[this.characterIndex].Inventory[this.slotIndex].weight);
-            string text = string.Empty;
+            string useableBy = string.Empty;
             // One letter per allowed profession, in fixed order G, V, M, S. Example: a Warrior and
             // Mage item shows "GM".
             if (Party.instance.Characters[this.characterIndex].Inventory[this.slotIndex].UseableBy.Contains("Guerrier"))
             {
-                text = string.Format("{0}G", text);
+                useableBy = string.Format("{0}G", useableBy);
             }
             if (Party.instance.Characters[this.characterIndex].Inventory[this.slotIndex].UseableBy.Contains("Voleur"))
             {
-                text = string.Format("{0}V", text);
+                useableBy = string.Format("{0}V", useableBy);
             }
             if (Party.instance.Characters[this.characterIndex].Inventory[this.slotIndex].UseableBy.Contains("Mage"))
             {
-                text = string.Format("{0}M", text);
+                useableBy = string.Format("{0}M", useableBy);
             }
             if (Party.instance.Characters[this.characterIndex].Inventory[this.slotIndex].UseableBy.Contains("Shaman"))
             {
-                text = string.Format("{0}S", text);
+                useableBy = string.Format("{0}S", useableBy);
             }
-            UICharacterSheetItemUseableBy.text = string.Format("[77FF00]{0}[FFFFFF]", text);
+            UICharacterSheetItemUseableBy.text = string.Format("[77FF00]{0}[FFFFFF]", useableBy);
             // Special items cannot be dropped.
             if (Party.instance.Characters[this.characterIndex].Inventory[this.slotIndex].itemType == Core.ItemType.Special)
             {

@@ -46,8 +46,8 @@ public class GUI_KeyholeUse_CharacterSelect : MonoBehaviour
         UIKeyholeCharacter2Button.isEnabled = false;
         UIKeyholeCharacter3Button.isEnabled = false;
         // Throws if no object carries the "EngagedKeyhole" tag.
-        Keyhole item = GameObject.FindGameObjectWithTag("EngagedKeyhole").GetComponent<Keyhole>();
-        item.Unlock(characterIndex);
+        Keyhole keyhole = GameObject.FindGameObjectWithTag("EngagedKeyhole").GetComponent<Keyhole>();
+        keyhole.Unlock(characterIndex);
         NGUITools.SetActive(Core.instance.UIKeyholeCollection, false);
         Core.instance.SetInterfaceMode("playing");
         Core.instance.worldInteractionEnabled = true;

@@ -19,8 +19,8 @@ public class MonsterSpawner : MonoBehaviour {
     // exactly a 50% chance.
     if (allSpawned && Random.Range(1, 101) <= 50) {
       GameObject monster = Instantiate(MonsterPrefab, transform.position, Quaternion.identity) as GameObject;
-      RecordableObject recordButt = monster.GetComponent<RecordableObject>();
-      recordButt.SetGlobalId(string.Format("{0}:{1}", monster.gameObject.name, System.Guid.NewGuid().ToString()));
+      RecordableObject recordableObject = monster.GetComponent<RecordableObject>();
+      recordableObject.SetGlobalId(string.Format("{0}:{1}", monster.gameObject.name, System.Guid.NewGuid().ToString()));
       Monster mdata = monster.GetComponent<Monster>();
       mdata.wasSpawned = true;
     }

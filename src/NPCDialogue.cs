@@ -181,44 +181,44 @@ public class NPCDialogue : MonoBehaviour
                         if (Random.Range(0, 2) == 0) {
                             // uniqueIndexes keeps one character from speaking two different index
                             // groups.
-                            for (int num = 0; num < 4; num++) { if (Party.instance.Characters[num].gender == "-H-") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                            for (int characterIndex = 0; characterIndex < 4; characterIndex++) { if (Party.instance.Characters[characterIndex].gender == "-H-") { if (!uniqueIndexes.Contains(characterIndex)) { line.speaker = characterIndex; uniqueIndexes.Add(characterIndex); isAssigned = true; break; } } }
                         } else {
-                            for (int num = 3; num > -1; num--) { if (Party.instance.Characters[num].gender == "-H-") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                            for (int characterIndex = 3; characterIndex > -1; characterIndex--) { if (Party.instance.Characters[characterIndex].gender == "-H-") { if (!uniqueIndexes.Contains(characterIndex)) { line.speaker = characterIndex; uniqueIndexes.Add(characterIndex); isAssigned = true; break; } } }
                         }
                         break;
                     case "F":
                         if (Random.Range(0, 2) == 0) {
-                            for (int num = 0; num < 4; num++) { if (Party.instance.Characters[num].gender == "-F-") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                            for (int characterIndex = 0; characterIndex < 4; characterIndex++) { if (Party.instance.Characters[characterIndex].gender == "-F-") { if (!uniqueIndexes.Contains(characterIndex)) { line.speaker = characterIndex; uniqueIndexes.Add(characterIndex); isAssigned = true; break; } } }
                         } else {
-                            for (int num = 3; num > -1; num--) { if (Party.instance.Characters[num].gender == "-F-") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                            for (int characterIndex = 3; characterIndex > -1; characterIndex--) { if (Party.instance.Characters[characterIndex].gender == "-F-") { if (!uniqueIndexes.Contains(characterIndex)) { line.speaker = characterIndex; uniqueIndexes.Add(characterIndex); isAssigned = true; break; } } }
                         }
                         break;
                     case "W":
                         if (Random.Range(0, 2) == 0) {
-                            for (int num = 0; num < 4; num++) { if (Party.instance.Characters[num].profession == "Guerrier") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                            for (int characterIndex = 0; characterIndex < 4; characterIndex++) { if (Party.instance.Characters[characterIndex].profession == "Guerrier") { if (!uniqueIndexes.Contains(characterIndex)) { line.speaker = characterIndex; uniqueIndexes.Add(characterIndex); isAssigned = true; break; } } }
                         } else {
-                            for (int num = 3; num > -1; num--) { if (Party.instance.Characters[num].profession == "Guerrier") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                            for (int characterIndex = 3; characterIndex > -1; characterIndex--) { if (Party.instance.Characters[characterIndex].profession == "Guerrier") { if (!uniqueIndexes.Contains(characterIndex)) { line.speaker = characterIndex; uniqueIndexes.Add(characterIndex); isAssigned = true; break; } } }
                         }
                         break;
                     case "R":
                         if (Random.Range(0, 2) == 0) {
-                            for (int num = 0; num < 4; num++) { if (Party.instance.Characters[num].profession == "Voleur") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                            for (int characterIndex = 0; characterIndex < 4; characterIndex++) { if (Party.instance.Characters[characterIndex].profession == "Voleur") { if (!uniqueIndexes.Contains(characterIndex)) { line.speaker = characterIndex; uniqueIndexes.Add(characterIndex); isAssigned = true; break; } } }
                         } else {
-                            for (int num = 3; num > -1; num--) { if (Party.instance.Characters[num].profession == "Voleur") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                            for (int characterIndex = 3; characterIndex > -1; characterIndex--) { if (Party.instance.Characters[characterIndex].profession == "Voleur") { if (!uniqueIndexes.Contains(characterIndex)) { line.speaker = characterIndex; uniqueIndexes.Add(characterIndex); isAssigned = true; break; } } }
                         }
                         break;
                     case "C":
                         if (Random.Range(0, 2) == 0) {
-                            for (int num = 0; num < 4; num++) { if (Party.instance.Characters[num].profession == "Mage") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                            for (int characterIndex = 0; characterIndex < 4; characterIndex++) { if (Party.instance.Characters[characterIndex].profession == "Mage") { if (!uniqueIndexes.Contains(characterIndex)) { line.speaker = characterIndex; uniqueIndexes.Add(characterIndex); isAssigned = true; break; } } }
                         } else {
-                            for (int num = 3; num > -1; num--) { if (Party.instance.Characters[num].profession == "Mage") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                            for (int characterIndex = 3; characterIndex > -1; characterIndex--) { if (Party.instance.Characters[characterIndex].profession == "Mage") { if (!uniqueIndexes.Contains(characterIndex)) { line.speaker = characterIndex; uniqueIndexes.Add(characterIndex); isAssigned = true; break; } } }
                         }
                         break;
                     case "S":
                         if (Random.Range(0, 2) == 0) {
-                            for (int num = 0; num < 4; num++) { if (Party.instance.Characters[num].profession == "Shaman") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                            for (int characterIndex = 0; characterIndex < 4; characterIndex++) { if (Party.instance.Characters[characterIndex].profession == "Shaman") { if (!uniqueIndexes.Contains(characterIndex)) { line.speaker = characterIndex; uniqueIndexes.Add(characterIndex); isAssigned = true; break; } } }
                         } else {
-                            for (int num = 3; num > -1; num--) { if (Party.instance.Characters[num].profession == "Shaman") { if (!uniqueIndexes.Contains(num)) { line.speaker = num; uniqueIndexes.Add(num); isAssigned = true; break; } } }
+                            for (int characterIndex = 3; characterIndex > -1; characterIndex--) { if (Party.instance.Characters[characterIndex].profession == "Shaman") { if (!uniqueIndexes.Contains(characterIndex)) { line.speaker = characterIndex; uniqueIndexes.Add(characterIndex); isAssigned = true; break; } } }
                         }
                         break;
                 }
