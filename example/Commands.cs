@@ -5,7 +5,7 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// Does the engine's part of a player's input: one command a line, as shared/DESIGN.md lists them.
+/// Does the engine's part of a player's input: one command a line, as the README lists them.
 /// Each returns what it prints: nothing when it went well, the widget's state for show, and a short
 /// error otherwise.
 /// </summary>

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs D17 to D20 and D24: conversations, NPCs, the vendor, the innkeeper, particles.</summary>
+/// <summary>Conversations, NPCs, the vendor, the innkeeper, particles.</summary>
 public class DialogueTests
 {
     private static string Portrait()
@@ -11,7 +11,7 @@ public class DialogueTests
     }
 
     [Fact]
-    public void D17_WalkingIntoTheZoneTellsItsLinesOnce()
+    public void WalkingIntoTheZoneTellsItsLinesOnce()
     {
         Play.InDungeon();
         Play.Do("press GUI_Movement_Forward", "wait 1", "press GUI_Movement_Forward", "wait 1");
@@ -34,7 +34,7 @@ public class DialogueTests
     }
 
     [Fact]
-    public void D17_SpeakersAreKeptApartByIndex()
+    public void SpeakersAreKeptApartByIndex()
     {
         Play.InDungeon();
         Conversation talk = GameObject.Find("ConversationGate").GetComponent<Conversation>();
@@ -57,7 +57,7 @@ public class DialogueTests
     }
 
     [Fact]
-    public void D17_BlankLinesAndMoreThanFourSpeakersStillPlay()
+    public void BlankLinesAndMoreThanFourSpeakersStillPlay()
     {
         Play.InDungeon();
         GameObject.Find("ConversationGate").GetComponent<Conversation>().conversationText = "1|A|Un.\n2|A|Deux.\n\n3|A|Trois.\n4|A|Quatre.\n5|A|Cinq.\n";
@@ -71,7 +71,7 @@ public class DialogueTests
     }
 
     [Fact]
-    public void D18_BlankLinesMoreThanFourSpeakersAndASingleQuipStillPlay()
+    public void BlankLinesMoreThanFourSpeakersAndASingleQuipStillPlay()
     {
         Play.InDungeon();
         Location.instance.isFirstVisit = false;
@@ -103,7 +103,7 @@ public class DialogueTests
     }
 
     [Fact]
-    public void D18_AnNpcTalksOnceThenQuipsAndOpensItsStore()
+    public void AnNpcTalksOnceThenQuipsAndOpensItsStore()
     {
         Play.InDungeon();
         Play.Do("press GUI_Movement_Forward", "wait 1");
@@ -129,7 +129,7 @@ public class DialogueTests
     }
 
     [Fact]
-    public void D19_TheVendorSellsForGoldAndLaysTheWaresInTurn()
+    public void TheVendorSellsForGoldAndLaysTheWaresInTurn()
     {
         Play.InDungeon();
         Party.instance.coins = 60;
@@ -160,7 +160,7 @@ public class DialogueTests
     }
 
     [Fact]
-    public void D20_TheInnkeeperTakesTheRentOnce()
+    public void TheInnkeeperTakesTheRentOnce()
     {
         Play.InDungeon();
         Party.instance.coins = 30;
@@ -179,7 +179,7 @@ public class DialogueTests
     }
 
     [Fact]
-    public void D24_ParticlesSwitchOnAndOffByMessage()
+    public void ParticlesSwitchOnAndOffByMessage()
     {
         Play.InDungeon();
         GameObject brazier = GameObject.Find("Brazier");

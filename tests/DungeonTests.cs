@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs D1 to D8: walking the dungeon, the turn clock, game over, the party sheet.</summary>
+/// <summary>Walking the dungeon, the turn clock, game over, the party sheet.</summary>
 public class DungeonTests
 {
     private static Vector3 Position()
@@ -11,7 +11,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D1_StepMovesOneSquareWithFootstepsAndMarksTheAutomap()
+    public void StepMovesOneSquareWithFootstepsAndMarksTheAutomap()
     {
         Play.InDungeon();
         Assert.Contains("0_0", Location.instance.AutomapTiles);
@@ -26,7 +26,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D1_WallsBlockASteppingOrStrafingParty()
+    public void WallsBlockASteppingOrStrafingParty()
     {
         Play.InDungeon();
         Play.Do("press GUI_Movement_Backward", "wait 1");
@@ -39,7 +39,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D1_ThePlateIsPressedAndSteppedOffAndTheStairsLeadOn()
+    public void ThePlateIsPressedAndSteppedOffAndTheStairsLeadOn()
     {
         Play.InDungeon();
         Play.Do("press GUI_Movement_Forward", "wait 1");
@@ -54,7 +54,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D1_AnOverloadedPartyStepsSlower()
+    public void AnOverloadedPartyStepsSlower()
     {
         Play.InDungeon();
         Party.instance.partyOverloaded = true;
@@ -66,7 +66,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D2_TurningWrapsFacingAndTurnsTheCompass()
+    public void TurningWrapsFacingAndTurnsTheCompass()
     {
         Play.InDungeon();
         string[] compass = { "arrow_game_w", "arrow_game_s", "arrow_game_e", "arrow_game_n" };
@@ -82,7 +82,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D2_NoTurnOnAWeighedDownPlate()
+    public void NoTurnOnAWeighedDownPlate()
     {
         Play.InDungeon();
         Play.Do("press GUI_Movement_Forward", "wait 1");
@@ -92,7 +92,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D3_RunStopsAtTheTalkAndAtTheMonsterSpendingEndurance()
+    public void RunStopsAtTheTalkAndAtTheMonsterSpendingEndurance()
     {
         Play.InDungeon();
         Assert.Equal(11, Party.instance.enduranceRemain);
@@ -111,7 +111,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D3_RunningOutOfEnduranceStopsAndSoundsExhausted()
+    public void RunningOutOfEnduranceStopsAndSoundsExhausted()
     {
         Play.InDungeon();
         Party.instance.enduranceRemain = 1;
@@ -123,7 +123,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D4_LookTiltsTheCameraDownAndBack()
+    public void LookTiltsTheCameraDownAndBack()
     {
         Play.InDungeon();
         Play.Do("press GUI_Movement_Look", "wait 1");
@@ -139,7 +139,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D5_TurnsPassOnTheClockAndTheBarsFollow()
+    public void TurnsPassOnTheClockAndTheBarsFollow()
     {
         Play.InDungeon();
         Play.Do("wait 10.1");
@@ -160,7 +160,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D5_StarvingMembersLoseTheirLevelInHitPointsEveryFifthTurn()
+    public void StarvingMembersLoseTheirLevelInHitPointsEveryFifthTurn()
     {
         Play.InDungeon();
         Character guerrier = Party.instance.Characters[0];
@@ -177,7 +177,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D5_CastersRegainManaEverySeventhTurnAndEffectsExpire()
+    public void CastersRegainManaEverySeventhTurnAndEffectsExpire()
     {
         Play.InDungeon();
         Character mage = Party.instance.Characters[2];
@@ -195,7 +195,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D5_TheOverloadWarningShowsOnlyOnTheTurnItStarts()
+    public void TheOverloadWarningShowsOnlyOnTheTurnItStarts()
     {
         Play.InDungeon();
         Party.instance.Characters[1].load = 500f;
@@ -206,7 +206,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D6_AWipedOutPartyEndsTheGameOnceAndReturnsToTheTitle()
+    public void AWipedOutPartyEndsTheGameOnceAndReturnsToTheTitle()
     {
         Play.InDungeon();
         foreach (Character character in Party.instance.Characters)
@@ -233,7 +233,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D7_PartySheetShowsThePartyAndItsOptions()
+    public void PartySheetShowsThePartyAndItsOptions()
     {
         Play.InDungeon();
         Party.instance.coins = 12;
@@ -255,7 +255,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D7_MainMenuAsksFirstThenLeavesForTheTitle()
+    public void MainMenuAsksFirstThenLeavesForTheTitle()
     {
         Play.InDungeon();
         Party.instance.playTimeMinutes = 5;
@@ -279,7 +279,7 @@ public class DungeonTests
     }
 
     [Fact]
-    public void D8_ClosingTheTutorialResumesPlay()
+    public void ClosingTheTutorialResumesPlay()
     {
         Play.Start();
         Play.NewGame();

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs D13 to D16: magic on the sheet, casting, monsters, the spawner and conduits.</summary>
+/// <summary>Magic on the sheet, casting, monsters, the spawner and conduits.</summary>
 public class MagicTests
 {
     private static Monster Rat()
@@ -34,7 +34,7 @@ public class MagicTests
     }
 
     [Fact]
-    public void D13_SheetMagicDescribesTheSpellsForTheLevel()
+    public void SheetMagicDescribesTheSpellsForTheLevel()
     {
         Play.InDungeon();
         Play.Member(2).level = 3;
@@ -56,7 +56,7 @@ public class MagicTests
     }
 
     [Fact]
-    public void D14_SlotsOpenByLevelAndManaAndCombatSlotsCloseOnTheSheet()
+    public void SlotsOpenByLevelAndManaAndCombatSlotsCloseOnTheSheet()
     {
         Play.InDungeon();
         Play.Member(2).level = 5;
@@ -80,7 +80,7 @@ public class MagicTests
     }
 
     [Fact]
-    public void D14_SparksHurtsTheRatUnlessItResistsAndCoolsTheCasterDown()
+    public void SparksHurtsTheRatUnlessItResistsAndCoolsTheCasterDown()
     {
         AtTheRat(level: 2);
         Random.seed = 7;
@@ -103,7 +103,7 @@ public class MagicTests
     }
 
     [Fact]
-    public void D14_AKillAwardsExperienceOnce()
+    public void AKillAwardsExperienceOnce()
     {
         AtTheRat(level: 1);
         Monster rat = Rat();
@@ -121,7 +121,7 @@ public class MagicTests
     }
 
     [Fact]
-    public void D14_TheMagesSpellsEachDoTheirWork()
+    public void TheMagesSpellsEachDoTheirWork()
     {
         AtTheRat();
         Cast(2, "Caster2");
@@ -151,7 +151,7 @@ public class MagicTests
     }
 
     [Fact]
-    public void D14_TheShamansChantsEachDoTheirWork()
+    public void TheShamansChantsEachDoTheirWork()
     {
         AtTheRat();
         foreach (Character character in Party.instance.Characters)
@@ -187,7 +187,7 @@ public class MagicTests
     }
 
     [Fact]
-    public void D14_ResurrectRaisesOnlyTheFallen()
+    public void ResurrectRaisesOnlyTheFallen()
     {
         AtTheRat();
         Play.Member(1).hpRemain = 0;
@@ -199,7 +199,7 @@ public class MagicTests
     }
 
     [Fact]
-    public void D14_ExposeWearsOffAfterItsTurns()
+    public void ExposeWearsOffAfterItsTurns()
     {
         AtTheRat(level: 3);
         Cast(3, "Shaman2");
@@ -219,7 +219,7 @@ public class MagicTests
     }
 
     [Fact]
-    public void D15_TheSpawnerAddsARatHalfOfTheTimeOnceAllAreSpawned()
+    public void TheSpawnerAddsARatHalfOfTheTimeOnceAllAreSpawned()
     {
         UpTheStairs(seed: 1);
         Play.Do("wait 2");
@@ -230,7 +230,7 @@ public class MagicTests
     }
 
     [Fact]
-    public void D15_NoSpawnWhileAnUnspawnedMonsterLives()
+    public void NoSpawnWhileAnUnspawnedMonsterLives()
     {
         UpTheStairs(seed: 1);
         Object.Instantiate(Resources.Load("Mon_Rat", typeof(GameObject)), Vector3.zero, Quaternion.identity);
@@ -239,7 +239,7 @@ public class MagicTests
     }
 
     [Fact]
-    public void D16_TheArtefactTeleportsToAnotherConduitAfterSaving()
+    public void TheArtefactTeleportsToAnotherConduitAfterSaving()
     {
         Play.InDungeon();
         Core.instance.ActivatedConduits.Add("1");
@@ -259,7 +259,7 @@ public class MagicTests
     }
 
     [Fact]
-    public void D16_TheSheetsDestinationsTeleportOrClose()
+    public void TheSheetsDestinationsTeleportOrClose()
     {
         Play.InDungeon();
         Play.Do("press UICharacter1SummaryPortrait", "wait 0.3", "press GUI_ConduitDestination_Select1", "wait 0.3");

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs T9 and D25, and D7's save: a game saved in one run comes back in the next.</summary>
+/// <summary>A game saved in one run comes back in the next.</summary>
 public class SaveTests
 {
     /// <summary>A party that carried a sword and a shield in hand, talked in the zone and lit the conduit, saved in slot 1.</summary>
@@ -22,7 +22,7 @@ public class SaveTests
     }
 
     [Fact]
-    public void T9_D25_SavedGameLoadsInALaterRun()
+    public void SavedGameLoadsInALaterRun()
     {
         SavedGame();
         string[] names = { Party.instance.Characters[0].caption, Party.instance.Characters[3].caption };

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs D9 to D12 and D21 to D23: the character sheet, items, keyhole and journal.</summary>
+/// <summary>The character sheet, items, keyhole and journal.</summary>
 public class SheetTests
 {
     private static UIPopupList List(string name)
@@ -21,7 +21,7 @@ public class SheetTests
     }
 
     [Fact]
-    public void D9_SheetShowsTheCharacterAndPagesThroughTheParty()
+    public void SheetShowsTheCharacterAndPagesThroughTheParty()
     {
         Play.InDungeon();
         PickUp("Itm_Ration_ration1", 0);
@@ -58,7 +58,7 @@ public class SheetTests
     }
 
     [Fact]
-    public void D10_SelectingASlotTellsTheItemAndUsingFoodFeeds()
+    public void SelectingASlotTellsTheItemAndUsingFoodFeeds()
     {
         Play.InDungeon();
         PickUp("Itm_LongSword_sword1", 1);
@@ -79,7 +79,7 @@ public class SheetTests
     }
 
     [Fact]
-    public void D10_UsingTheArtefactOpensTheConduitPanel()
+    public void UsingTheArtefactOpensTheConduitPanel()
     {
         Play.InDungeon();
         PickUp("Itm_Artefact_artefact1", 0);
@@ -94,7 +94,7 @@ public class SheetTests
     }
 
     [Fact]
-    public void D10_DroppingLaysTheItemBackInTheWorld()
+    public void DroppingLaysTheItemBackInTheWorld()
     {
         Play.InDungeon();
         PickUp("Itm_LongSword_sword1", 0);
@@ -116,7 +116,7 @@ public class SheetTests
     }
 
     [Fact]
-    public void D10_GivingMovesTheItemButNotToItsOwnerOrAFullPack()
+    public void GivingMovesTheItemButNotToItsOwnerOrAFullPack()
     {
         Play.InDungeon();
         PickUp("Itm_Ring_ring1", 0);
@@ -139,7 +139,7 @@ public class SheetTests
     }
 
     [Fact]
-    public void D11_EquipListsOfferUsableUnequippedItemsAndStatsFollow()
+    public void EquipListsOfferUsableUnequippedItemsAndStatsFollow()
     {
         Play.InDungeon();
         foreach (string item in new[] { "Itm_LongSword_sword1", "Itm_GreatAxe_axe1", "Itm_Shield_shield1", "Itm_LeatherArmor_armor1", "Itm_Amulet_amulet1", "Itm_Ring_ring1" })
@@ -162,7 +162,7 @@ public class SheetTests
     }
 
     [Fact]
-    public void D11_ATwoHandedWeaponAndAShieldPutEachOtherAway()
+    public void ATwoHandedWeaponAndAShieldPutEachOtherAway()
     {
         Play.InDungeon();
         PickUp("Itm_GreatAxe_axe1", 0);
@@ -183,7 +183,7 @@ public class SheetTests
     }
 
     [Fact]
-    public void D12_PoolPointsOpenTheLevelUpPanelWhoseCloseAppliesTheScores()
+    public void PoolPointsOpenTheLevelUpPanelWhoseCloseAppliesTheScores()
     {
         Play.InDungeon();
         Play.Member(2).poolPointsRemaining = 2;
@@ -207,7 +207,7 @@ public class SheetTests
     }
 
     [Fact]
-    public void D21_TouchingAnItemOffersItAndClosingLeavesIt()
+    public void TouchingAnItemOffersItAndClosingLeavesIt()
     {
         Play.InDungeon();
         Play.Do("touch Itm_Amulet_amulet1");
@@ -234,7 +234,7 @@ public class SheetTests
     }
 
     [Fact]
-    public void D22_AKeyUnlocksTheKeyholeAndNoKeyIsRefused()
+    public void AKeyUnlocksTheKeyholeAndNoKeyIsRefused()
     {
         Play.InDungeon();
         PickUp("Itm_BronzeKey_key1", 1);
@@ -259,7 +259,7 @@ public class SheetTests
     }
 
     [Fact]
-    public void D23_TheJournalOpensAndItsCloseFiresItsTargets()
+    public void TheJournalOpensAndItsCloseFiresItsTargets()
     {
         Play.InDungeon();
         Play.Do("press GUI_Movement_Forward", "wait 1", "press GUI_Movement_Backward", "wait 1");

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs T1 to T8: the title screen, the slot picker and the creation of the party.</summary>
+/// <summary>The title screen, the slot picker and the creation of the party.</summary>
 public class TitleTests
 {
     private static string Sprite(string name)
@@ -11,7 +11,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void T1_TitleScreenOpens()
+    public void TitleScreenOpens()
     {
         Play.Start();
         Assert.Equal(Vector3.zero, GameObject.Find("_Player").transform.position);
@@ -25,7 +25,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void T2_CreditsOpenAndGoBack()
+    public void CreditsOpenAndGoBack()
     {
         Play.Start();
         Play.Do("press GUI_MainMenu_Credits", "wait 0.3");
@@ -37,7 +37,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void T3_QuitEndsTheGame()
+    public void QuitEndsTheGame()
     {
         Play.Start();
         Play.Do("press GUI_MainMenu_QuitGame", "wait 0.3");
@@ -45,7 +45,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void T4_IntroNarratesOverAQuieterThemeAndLeadsBackOrOn()
+    public void IntroNarratesOverAQuieterThemeAndLeadsBackOrOn()
     {
         Play.Start();
         Play.Do("press GUI_MainMenu_NewGame", "wait 0.3");
@@ -63,7 +63,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void T5_SlotPickerShowsEmptySlotsAndRefusesToLoadThem()
+    public void SlotPickerShowsEmptySlotsAndRefusesToLoadThem()
     {
         Play.Start();
         Play.Do("press GUI_MainMenu_NewGame", "wait 0.3", "press GUI_Intro_Forward", "wait 0.3");
@@ -75,7 +75,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void T6_NewPartyFillsTheCreationScreen()
+    public void NewPartyFillsTheCreationScreen()
     {
         Play.Start();
         Play.Do("press GUI_MainMenu_NewGame", "wait 0.3", "press GUI_Intro_Forward", "wait 0.3", "press UIGameSlotSelector3Button", "wait 0.3");
@@ -96,7 +96,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void T7_CreationControlsChangeClassGenderNamePortraitAndScores()
+    public void CreationControlsChangeClassGenderNamePortraitAndScores()
     {
         Creation();
         Play.Do("select UICharacterCreation0Class Voleur", "select UICharacterCreation0Gender -F-", "type UICharacterCreation0NameInput Aude");
@@ -120,7 +120,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void T7_ScoresCostMoreAsTheyRiseAndStopAtTheCapsOrAnEmptyPool()
+    public void ScoresCostMoreAsTheyRiseAndStopAtTheCapsOrAnEmptyPool()
     {
         Creation();
         for (int i = 0; i < 8; i++)
@@ -149,7 +149,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void T7_VitalityRecomputesHitPointsAndShamanMana()
+    public void VitalityRecomputesHitPointsAndShamanMana()
     {
         Creation();
         for (int i = 0; i < 4; i++)
@@ -168,7 +168,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void T8_ForwardFillsBlankNamesAndPresetsThenEntersTheDungeon()
+    public void ForwardFillsBlankNamesAndPresetsThenEntersTheDungeon()
     {
         Creation();
         Play.Do("type UICharacterCreation1NameInput Aude", "press GUI_CharacterCreation_VitalityPlus2", "wait 0.1", "press GUI_CharacterCreation_Forward", "wait 2");
