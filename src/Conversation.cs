@@ -613,7 +613,7 @@ public class Conversation : MonoBehaviour
 	{
 		// On a first visit to the location the conversation always counts as incomplete. Otherwise
 		// the saved flag is used, defaulting to the current value.
-		isComplete = Location.instance.isFirstVisit ? false : PlayerPrefs.GetInt(string.Format("{0}:{1}_isComplete", Core.instance.gameSlot, recordableObject.globalId), isComplete ? 1 : 0) == 1 ? true : false;
+		isComplete = Location.instance.isFirstVisit ? false : PlayerPrefs.GetInt(string.Format("{0}:{1}_isComplete", Core.instance.gameSlot, recordableObject.globalId), isComplete ? 1 : 0) == 1;
 		isEngaged = false;
 		conversationIndex = 0;
 		

@@ -128,8 +128,6 @@ public class NPCDialogue : MonoBehaviour
     /// each time Touched runs.
     /// </summary>
     private void AssignSpeakers() {
-        int assigned = 0;
-
         #region Gets the scripted conversations set up
         // Split the text into lines
 
@@ -150,9 +148,6 @@ public class NPCDialogue : MonoBehaviour
 
                     // Add to collection
                     ConversationLines.Add(line);
-
-                    // Keep track of the entries
-                    assigned += line.index;
                 }
             }
         }
